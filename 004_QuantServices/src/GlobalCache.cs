@@ -1,7 +1,9 @@
 using Quant.Common.Models;
 using Quant.UnifiedApi;
 using Quant.UnifiedApi.SipMarketApi;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Quant.Services
 {
@@ -37,5 +39,38 @@ namespace Quant.Services
         /// Error callback registered with the market-data API.
         /// </summary>
         public static ErrorMsgCallback ErrorMsg { get; set; }
+
+        /// <summary>
+        /// Today's numbered orders by fund and order number, as the trade pushes brought them.
+        /// </summary>
+        private static readonly ConcurrentDictionary<string, StockOrder> _orders = new ConcurrentDictionary<string, StockOrder>();
+
+        /// <summary>
+        /// Keeps a numbered order so that a later cancel reply can be matched with it.
+        /// </summary>
+        internal static void AddOrder(StockOrder order)
+        {
+            if (order.Ordersno > 0)
+            {
+                _orders[order.FundID + "_" + order.Ordersno] = order;
+            }
+        }
+
+        /// <summary>
+        /// The order a cancel refers to; null when it is not known.
+        /// </summary>
+        public static StockOrder GetCancelOrder(string fundID, int ordersno)
+        {
+            StockOrder order;
+            return _orders.TryGetValue(fundID + "_" + ordersno, out order) ? order : null;
+        }
+
+        /// <summary>
+        /// A kept order by its contract number; null when it is not known.
+        /// </summary>
+        internal static StockOrder GetOrder(string fundID, string orderID)
+        {
+            return string.IsNullOrEmpty(orderID) ? null : _orders.Values.FirstOrDefault(p => p.FundID == fundID && p.OrderID == orderID);
+        }
     }
 }

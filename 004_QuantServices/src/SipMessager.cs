@@ -8,7 +8,7 @@ using Quant.Core;
 using Quant.Core.Utils;
 using Quant.Framework;
 using Quant.UnifiedApi;
-using Quant.UnifiedApi.GlobalApi;
+using static Quant.UnifiedApi.GlobalApi;
 using Quant.UnifiedApi.SipMarketApi;
 using System;
 using System.Collections.Concurrent;
@@ -105,10 +105,8 @@ namespace Quant.Services {
                         ProcessAlgorithmicMessage(xml);  // 随机委托成交
                     } else if (nServiceId == 3) {
                         CThostFtdcMessageHead messageHead = (CThostFtdcMessageHead)Marshal.PtrToStructure(pData, typeof(CThostFtdcMessageHead));
-                        // ToInt32 truncates the address on a 64-bit process; this pointer
-                        // arithmetic only holds in a 32-bit process. The body starts right after
-                        // the header struct.
-                        IntPtr headPtr = new IntPtr(pData.ToInt32() + Marshal.SizeOf(messageHead));
+                        // The body starts right after the header struct.
+                        IntPtr headPtr = pData + Marshal.SizeOf(messageHead);
                         ProcessFuturesMessage(messageHead, headPtr);
                     }
                 } else if (nMarketId == 1 || nMarketId == 2) {

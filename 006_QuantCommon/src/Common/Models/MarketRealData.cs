@@ -10,5 +10,18 @@ namespace Quant.Common.Models
         public string StockCode { get; set; }
         public string StockName { get; set; }
         public decimal NDealPrice { get; set; }
+        public decimal NPreClose { get; set; }
+        public decimal NOpen { get; set; }
+        public decimal NHigh { get; set; }
+        public decimal NLow { get; set; }
+        public decimal IVolume { get; set; }
+        public decimal IValTotal { get; set; }
+        /// <summary>
+        /// Bid and ask levels, best first.
+        /// </summary>
+        public decimal[] BuyPrices { get; set; }
+        public decimal[] BuyVolumes { get; set; }
+        public decimal[] SellPrices { get; set; }
+        public decimal[] SellVolumes { get; set; }
     }
 }
