@@ -368,6 +368,8 @@ namespace BackEnd.Tests
         [Fact]
         public void FuturesMessage_HeadAndBodyAreReadWithoutError()
         {
+            Func<string> log = () => File.Exists(LogHelper.LogFile) ? File.ReadAllText(LogHelper.LogFile) : "";
+            string before = log();
             int headSize = Marshal.SizeOf<CThostFtdcMessageHead>();
             IntPtr data = Marshal.AllocHGlobal(headSize + 8);
             try
@@ -380,7 +382,7 @@ namespace BackEnd.Tests
             {
                 Marshal.FreeHGlobal(data);
             }
-            Assert.False(File.Exists(LogHelper.LogFile) && File.ReadAllText(LogHelper.LogFile).Contains("解析消息失败"));
+            Assert.Equal(before, log());  // nothing logged: the body pointer is right on 64-bit
         }
 
         // ---- J33
