@@ -40,7 +40,11 @@ namespace BackEnd.Tests
 
         public void Dispose()
         {
-            Directory.Delete(Path.GetDirectoryName(LogHelper.LogFile), true);
+            string folder = Path.GetDirectoryName(LogHelper.LogFile);
+            if (Directory.Exists(folder))
+            {
+                Directory.Delete(folder, true);
+            }
         }
     }
 
@@ -176,7 +180,7 @@ namespace BackEnd.Tests
             SendStruct(9, 1, new PomdPacket() { MarketData = new HK_MarketData() { nMarketId = 9, szCode = "00700", nMatch = 512500, iVolume = 300 } }, "00700", "腾讯控股");
             List<MarketRealData> got = Snapshot(quotes);
             Assert.Equal(4, got.Count);
-            Assert.Equal(("1", "SH", 10.50m, 123m, 1051m / 100, 2m), (got[0].MarketID, got[0].Market, got[0].NDealPrice, got[0].IVolume, got[0].SellPrices[0], got[0].SellVolumes[0]));
+            Assert.Equal(("1", "SH", 10.50m, 123m, 10.51m, 2m), (got[0].MarketID, got[0].Market, got[0].NDealPrice, got[0].IVolume, got[0].SellPrices[0], got[0].SellVolumes[0]));
             Assert.Equal(("SZ", 2.345m, 10m), (got[1].Market, got[1].NDealPrice, got[1].IVolume));
             Assert.Equal(("3", "IF2612", 3986.20m), (got[2].MarketID, got[2].StockCode, got[2].NDealPrice));
             Assert.Equal(("9", 512.500m, 300m), (got[3].MarketID, got[3].NDealPrice, got[3].IVolume));
