@@ -10,5 +10,9 @@ namespace Quant.Common.Models
         public string StockCode { get; set; }
         public string StockName { get; set; }
         public decimal NDealPrice { get; set; }
+        /// <summary>
+        /// Previous close.
+        /// </summary>
+        public decimal NPreClose { get; set; }
     }
 }

@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace Quant.Core
+{
+    /// <summary>
+    /// The client's settings, read from data/settings.txt beside the program (or the file named by
+    /// QUANT_SETTINGS_FILE): one key=value line each; lines starting with '#' are comments.
+    /// </summary>
+    public static class AppSettings
+    {
+        private static readonly Lazy<Dictionary<string, string>> _values = new Lazy<Dictionary<string, string>>(Load);
+
+        public static string SettingsFile { get; } = Environment.GetEnvironmentVariable("QUANT_SETTINGS_FILE")
+            ?? Path.Combine(AppContext.BaseDirectory, "data", "settings.txt");
+
+        /// <summary>
+        /// A setting's text, or defaultValue when it is missing or empty.
+        /// </summary>
+        public static string Get(string key, string defaultValue = "")
+        {
+            string value;
+            if (_values.Value.TryGetValue(key, out value) && value.Length > 0)
+            {
+                return value;
+            }
+            return defaultValue;
+        }
+
+        private static Dictionary<string, string> Load()
+        {
+            var values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            if (!File.Exists(SettingsFile))
+            {
+                LogHelper.Error("配置文件不存在：" + SettingsFile);
+                return values;
+            }
+            foreach (string line in File.ReadAllLines(SettingsFile))
+            {
+                string text = line.Trim();
+                int index = text.IndexOf('=');
+                if (text.StartsWith("#") || index <= 0)
+                {
+                    continue;
+                }
+                values[text.Substring(0, index).Trim()] = text.Substring(index + 1).Trim();
+            }
+            return values;
+        }
+    }
+}
