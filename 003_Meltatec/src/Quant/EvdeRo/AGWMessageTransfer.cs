@@ -4,6 +4,7 @@ using System.Linq;
 using Quant.Common.Models;
 using Quant.Services;
 using Quant.Core;
+using Meltatec;
 using System.Collections.ObjectModel;
 
 namespace Quant.EvdeRo
@@ -62,6 +63,68 @@ namespace Quant.EvdeRo
                 market.SecuID = TrimEnd(account.Secuid);
                 // Each market account also becomes the default account for its exchange. If
                 // several accounts share one exchange, the last one wins.
+                if (account.Market == Meltatec.MarketType.kMarketSSE)
+                {
+                    market.Market = "SH";
+                    acc.DefaultSHAccount = market.SecuID;
+                }
+                else if (account.Market == Meltatec.MarketType.kMarketSZSE)
+                {
+                    market.Market = "SZ";
+                    acc.DefaultSZAccount = market.SecuID;
+                }
+                acc.MarketAccounts.Add(market);
+            }
+
+            param.Accounts.Add(acc);
+
+            return param;
+        }
+
+        #endregion
+
+        #region 市场账户
+
+        public override NortavelMsg TransferQueryMarketAccountMessage(string fundID, string custID, string password, string orgID, string branchID)
+        {
+            Meltatec.GetMarketAccountReq req = new Meltatec.GetMarketAccountReq();
+            req.InParam = NORTAVELHelper.GetInFixedParam(fundID, password, orgID, branchID, custID);
+
+            return NORTAVELHelper.GetMessage(830172, req);
+        }
+
+        public override BaseNortavelMessage TransferMarketAccountResponse(object obj)
+        {
+            LoginParameter param = new LoginParameter();
+            param.Accounts = new ObservableCollection<AccountInfo>();
+            if (obj == null)
+            {
+                param.Code = -1;
+                param.Msg = "网关服务异常";
+                return param;
+            }
+
+            Meltatec.GetMarketAccountRsp rsp = (Meltatec.GetMarketAccountRsp)obj;
+            param.Msg = rsp.OutParam.Msg;
+            if (rsp.OutParam.Code != 0)
+            {
+                param.Code = -1;
+                return param;
+            }
+            param.Time = GetTime(rsp.OutParam.Time);
+            param.CustID = TrimEnd(rsp.OutParam.CustId);
+            param.Code = 0;
+
+            AccountInfo acc = new AccountInfo();
+            acc.CustID = param.CustID;
+            acc.IsLoginEnabled = false;
+
+            acc.MarketAccounts = new List<MarketAccount>();
+            foreach (var account in rsp.OutParam.MarketAccounts)
+            {
+                MarketAccount market = new MarketAccount();
+                market.SecuID = TrimEnd(account.Secuid);
+                // As in the login reply, the last account of an exchange becomes its default.
                 if (account.Market == Meltatec.MarketType.kMarketSSE)
                 {
                     market.Market = "SH";
@@ -306,7 +369,7 @@ namespace Quant.EvdeRo
                 item.FundID = TrimEnd(fixOut.LoginAccountId);
                 item.AccountID = TrimEnd(order.Secuid);
 
-                item.ID = (long)order.OrderId;
+                item.ID = TrimEnd(order.OrderId);
                 item.StockCode = TrimEnd(order.ProductId);
 
                 item.MarketID = (int)order.Market;
@@ -700,7 +763,7 @@ namespace Quant.EvdeRo
             // order id.
             param.Code = rsp.Items[0].Code;
             param.Msg = rsp.Items[0].Msg;
-            param.OrderID = rsp.Items[0].CancelOrderId;
+            param.OrderID = rsp.Items[0].OrderId;
 
 
             return param;
@@ -805,6 +868,55 @@ namespace Quant.EvdeRo
             }
             param.Items = new ObservableCollection<NewStockQuotaItem>(list);
 
+
+            return param;
+        }
+
+        public override NortavelMsg TransferNewStockListQueryMessage(BaseNortavelMessage msg)
+        {
+            Meltatec.GetNewSecurityListReq req = new Meltatec.GetNewSecurityListReq();
+            req.InParam = NORTAVELHelper.GetInFixedParam(msg);
+
+            return NORTAVELHelper.GetMessage(830178, req);
+        }
+
+        public override BaseNortavelMessage TransferNewStockListQueryResponse(object obj)
+        {
+            NewStockListParameter param = new NewStockListParameter();
+            param.Items = new ObservableCollection<IPOInfo>();
+
+            if (obj == null)
+            {
+                param.Code = -1;
+                param.Msg = "网关服务异常";
+                return param;
+            }
+
+            var rsp = (Meltatec.GetNewSecurityListRsp)obj;
+            param.Msg = rsp.OutParam.Msg;
+            if (rsp.OutParam.Code != 0)
+            {
+                param.Code = -1;
+                return param;
+            }
+
+            param.Code = 0;
+
+            foreach (var security in rsp.Items)
+            {
+                IPOInfo item = new IPOInfo();
+                item.SecurityID = TrimEnd(security.ProductId);
+                item.SecurityName = TrimEnd(security.ProductName);
+                // The market number becomes its digit character: 1 gives '1'.
+                item.MarketID = (char)('0' + (int)security.Market);
+                item.OnlineMinVol = security.LowerLimitVolume;
+                item.OnlineLimit = security.UpperLimitVolume;
+                // One online subscription unit is 1000 shares in Shanghai and 500 in Shenzhen.
+                item.OnlineVolUnit = security.Market == Meltatec.MarketType.kMarketSSE ? 1000 : 500;
+                item.Price = security.LastPrice / 10000.0;
+
+                param.Items.Add(item);
+            }
 
             return param;
         }
@@ -933,6 +1045,108 @@ namespace Quant.EvdeRo
             }
 
             param.Code = 0;
+
+            return param;
+        }
+
+        public override NortavelMsg TransferBankFundQueryMessage(BaseNortavelMessage msg)
+        {
+            Meltatec.GetJZJYAccountCashReq req = new Meltatec.GetJZJYAccountCashReq();
+            req.InParam = NORTAVELHelper.GetInFixedParam(msg);
+
+            return NORTAVELHelper.GetMessage(830174, req);
+        }
+
+        public override BaseNortavelMessage TransferBankFundQueryResponse(object obj)
+        {
+            FundParameter param = new FundParameter();
+
+            if (obj == null)
+            {
+                param.Code = -1;
+                param.Msg = "网关服务异常";
+                return param;
+            }
+
+            Meltatec.GetJZJYAccountCashRsp rsp = (Meltatec.GetJZJYAccountCashRsp)obj;
+
+            param.Msg = rsp.OutParam.Msg;
+            if (rsp.OutParam.Code != 0)
+            {
+                param.Code = -1;
+                return param;
+            }
+
+            param.Code = 0;
+            // The available amount of the bank-side account goes into LeavesValue; with no cash
+            // item the amounts stay at their defaults.
+            if (rsp.Item != null)
+            {
+                param.FundID = TrimEnd(rsp.Item.AccountId);
+                param.LeavesValue = (decimal)(rsp.Item.Available / 10000.0);
+            }
+
+            return param;
+        }
+
+        public override NortavelMsg TransferFundCutInAndOutHistoryMessage(BaseNortavelMessage msg)
+        {
+            Meltatec.GetFundInAndOutHistoryReq req = new Meltatec.GetFundInAndOutHistoryReq();
+            req.InParam = NORTAVELHelper.GetInFixedParam(msg);
+
+            return NORTAVELHelper.GetMessage(830176, req);
+        }
+
+        public override BaseNortavelMessage TransferFundCutInAndOutHistoryResponse(object obj)
+        {
+            FundParameter param = new FundParameter();
+            param.Parameters = new ObservableCollection<FundParameter>();
+
+            if (obj == null)
+            {
+                param.Code = -1;
+                param.Msg = "网关服务异常";
+                return param;
+            }
+
+            Meltatec.GetFundInAndOutHistoryRsp rsp = (Meltatec.GetFundInAndOutHistoryRsp)obj;
+
+            param.Msg = rsp.OutParam.Msg;
+            if (rsp.OutParam.Code != 0)
+            {
+                param.Code = -1;
+                return param;
+            }
+
+            param.Code = 0;
+
+            List<FundParameter> list = new List<FundParameter>();
+            foreach (var record in rsp.Items)
+            {
+                FundParameter item = new FundParameter();
+                item.Index = (int)record.Index;
+                // The date (yyyyMMdd) and time (HHmmss) are joined into the gateway's
+                // yyyyMMddHHmmss form.
+                item.DateTime = GetTime((Int64)record.Date * 1000000 + record.TransactTime);
+                item.FundID = TrimEnd(record.AccountId);
+                // The direction is carried by fund_side, so the amount is kept unsigned.
+                item.Amount = (decimal)(Math.Abs(record.FundAmount) / 10000.0);
+                item.Remark = TrimEnd(record.Remark);
+                if (record.fund_side == Meltatec.FundInAndOutRecord.FundSide.kFundIn)
+                {
+                    item.TransferSide = "集中交易转顶点";
+                }
+                else
+                {
+                    item.TransferSide = "顶点转集中交易";
+                }
+
+                list.Add(item);
+            }
+
+            // Newest first.
+            list = list.OrderByDescending(p => p.DateTime).ToList();
+            param.Parameters = new ObservableCollection<FundParameter>(list);
 
             return param;
         }

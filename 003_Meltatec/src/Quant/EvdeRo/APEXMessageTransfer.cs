@@ -533,7 +533,7 @@ namespace Quant.EvdeRo
         #endregion
 
         #region 撤单
-        public override Quant.Common.Models.NortavelMsg TransferDoCancelMessage(BaseNortavelMessage msg)
+        public override NortavelMsg TransferDoCancelMessage(BaseNortavelMessage msg)
         {
             var message = (Quant.Common.Models.CancelMessage)msg;
             var cancel = new Meltatec.CancelOrderReq()
@@ -573,6 +573,29 @@ namespace Quant.EvdeRo
                     msg.Code = 0;
                 }
             }
+            return msg;
+        }
+
+        /// <summary>
+        /// 撤单回报
+        /// A missing reply, a failed one or one with no items gives null.
+        /// </summary>
+        public override QuantMsg.BaseNortavelMessage TransferCancelOrderStatus(object obj)
+        {
+            if (obj == null)
+            {
+                return null;
+            }
+            var rsp = (Meltatec.CancelOrderRsp)obj;
+            if (rsp.OutParam.Code != 0 || rsp.Items.Count == 0)
+            {
+                return null;
+            }
+            var msg = new QuantMsg.StockCancelParameter();
+            // Only the first item is read, as the request carries one order id.
+            msg.Code = rsp.Items[0].Code;
+            msg.Msg = rsp.Items[0].Msg;
+            msg.OrderID = rsp.Items[0].OrderId;
             return msg;
         }
         #endregion
@@ -949,6 +972,100 @@ namespace Quant.EvdeRo
         }
         #endregion
 
+        #endregion
+
+        #region 场内逆回购
+        /// <summary>
+        /// 场内逆回购
+        /// </summary>
+        /// <param name="msg"></param>
+        /// <returns></returns>
+        public override NortavelMsg TransferReverseRepurchaseMessage(BatchOrderStockMessage msg)
+        {
+            Meltatec.BatchOrderReq request = new Meltatec.BatchOrderReq()
+            {
+                InParam = NORTAVELHelper.GetInFixedParam(msg)
+            };
+            foreach (var item in msg.List)
+            {
+                Meltatec.OrderDetail order = new Meltatec.OrderDetail()
+                {
+                    ProductId = item.StockCode,
+                    Market = Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELMarket(item.MarketID),
+                    OrderSide = Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELOrderSide(item.TradeSide),
+                    OrderType = Meltatec.OrderType.kOrderTypeLMT,
+                    Price = (int)(item.Price * 10000),
+                    Qty = (int)Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELUnit(item.StockCode, item.MarketID, item.OrderQuantity),
+                    StockholderId=item.AccountID
+                };
+                request.Orders.Add(order);
+            }
+
+            return Quant.EvdeRo.NORTAVELHelper.GetMessage(830068, request);
+        }
+        #endregion
+
+        #region ETF申赎
+        /// <summary>
+        /// ETF申赎
+        /// </summary>
+        /// <param name="msg"></param>
+        /// <returns></returns>
+        public override NortavelMsg TransferDoETFRedemptionMessage(BatchOrderStockMessage msg)
+        {
+            Meltatec.BatchOrderReq request = new Meltatec.BatchOrderReq()
+            {
+                InParam = NORTAVELHelper.GetInFixedParam(msg)
+            };
+            foreach (var item in msg.List)
+            {
+                // Creations and redemptions go at price 0 as limit orders.
+                Meltatec.OrderDetail order = new Meltatec.OrderDetail()
+                {
+                    ProductId = item.StockCode,
+                    Market = Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELMarket(item.MarketID),
+                    OrderSide = Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELOrderSide(item.TradeSide),
+                    OrderType = Meltatec.OrderType.kOrderTypeLMT,
+                    Price = 0,
+                    Qty = (int)Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELUnit(item.StockCode, item.MarketID, item.OrderQuantity),
+                    StockholderId=item.AccountID
+                };
+                request.Orders.Add(order);
+            }
+
+            return Quant.EvdeRo.NORTAVELHelper.GetMessage(830068, request);
+        }
+        #endregion
+
+        #region 科创板盘后固定价
+        /// <summary>
+        /// 科创板盘后固定价业务
+        /// </summary>
+        /// <param name="msg"></param>
+        /// <returns></returns>
+        public override NortavelMsg TransferKCAfterHoursPricingMessage(BatchOrderStockMessage msg)
+        {
+            Meltatec.BatchOrderReq request = new Meltatec.BatchOrderReq()
+            {
+                InParam = NORTAVELHelper.GetInFixedParam(msg)
+            };
+            foreach (var item in msg.List)
+            {
+                Meltatec.OrderDetail order = new Meltatec.OrderDetail()
+                {
+                    ProductId = item.StockCode,
+                    Market = Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELMarket(item.MarketID),
+                    OrderSide = Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELOrderSide(item.TradeSide),
+                    OrderType = Meltatec.OrderType.kOrderTypeLMT,
+                    Price = (int)(item.Price * 10000),
+                    Qty = (int)Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELUnit(item.StockCode, item.MarketID, item.OrderQuantity),
+                    StockholderId=item.AccountID
+                };
+                request.Orders.Add(order);
+            }
+
+            return Quant.EvdeRo.NORTAVELHelper.GetMessage(830068, request);
+        }
         #endregion
     }
 }

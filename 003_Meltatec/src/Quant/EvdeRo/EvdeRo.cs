@@ -9,7 +9,7 @@ using Quant.Common.Models;
 using Quant.Core;
 using Quant.Framework;
 using Quant.Services;
-using Quant.Meltatec;
+using Meltatec;
 
 namespace Quant.EvdeRo
 {

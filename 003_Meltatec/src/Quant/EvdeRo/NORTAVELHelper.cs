@@ -1152,7 +1152,7 @@ namespace Quant.EvdeRo
                     if (File.Exists(localfilepath))
                     {
                         //文件存在的话看看本地文件是否为空，如果是0字节，删除了重新下载
-                        FileInfo fileinfo = new FileInfo(localfilepath);
+                        System.IO.FileInfo fileinfo = new System.IO.FileInfo(localfilepath);
                         if (fileinfo.Length == 0)
                         {
                             File.Delete(localfilepath);
@@ -1212,6 +1212,7 @@ namespace Quant.EvdeRo
                 {
                     return newStockList;
                 }
+                Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
                 using (StreamReader sr = new StreamReader(filepath, Encoding.GetEncoding("GBK")))
                 {
                     string strLine = string.Empty;

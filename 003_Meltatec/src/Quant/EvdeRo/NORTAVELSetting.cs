@@ -1,6 +1,6 @@
 using Quant.Common.Models;
 using Quant.Core;
-using Quant.Meltatec;
+using Meltatec;
 using Quant.Services;
 
 namespace Quant.EvdeRo
