@@ -420,13 +420,13 @@ namespace GatewayServer
         }
 
         /// <summary>
-        /// Quota per market: the market asked for, or all (placeholder), narrowed to one market
-        /// when AccountId names a market account.
+        /// Quota per market: the market asked for, or all (placeholder). The WM gateway answers
+        /// per shareholder account, so there a market account in AccountId narrows it to its market.
         /// </summary>
         private GetNewSecurityQuotaListRsp Quotas(Account account, GetNewSecurityQuotaListReq req)
         {
             var rsp = new GetNewSecurityQuotaListRsp { OutParam = Ok(account) };
-            var only = account.MarketOf(req.InParam?.AccountId);
+            var only = _apex ? null : account.MarketOf(req.InParam?.AccountId);
             foreach (var market in new[] { MarketType.kMarketSSE, MarketType.kMarketSZSE })
             {
                 if ((req.Market != MarketType.kMarketPlaceholder && req.Market != market) || (only != null && only != market))
