@@ -54,8 +54,8 @@ namespace BackEnd.Tests
                 DateTime today = DateTime.Now.Date;
                 string day = today.ToString("yyyyMMdd");
                 string served = dir.Sub(Path.Combine("served", "newstock"));
-                Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-                File.WriteAllBytes(Path.Combine(served, "fjy" + day + ".txt"), Encoding.GetEncoding("GBK").GetBytes(
+                // GBK without registering the provider: registering it is the client's own job
+                File.WriteAllBytes(Path.Combine(served, "fjy" + day + ".txt"), CodePagesEncodingProvider.Instance.GetEncoding(936).GetBytes(
                     "HEADER|not a record\n"
                     + ShLine("732888", "新股申购", "688888", today.AddDays(-1), today.AddDays(1), 500, 500, 20000, "12.50", "001")
                     + ShLine("783777", "转债申购", "113777", today, today, 1, 1, 1000, "100.00", "003")
