@@ -8,7 +8,7 @@
 // Usage: GatewayServer <port> <data file> [agw|apex]
 //   port 0 picks a free port; the first line written is "listening on 127.0.0.1:<port> (<mode>)".
 //   Lines read from standard input: "drop" closes every client connection (the listener stays),
-//   "quit" stops the server.
+//   "quit" stops the server; so does the end of a redirected standard input.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -55,9 +55,14 @@ namespace GatewayServer
                     }
                     else if (line == "quit")
                     {
-                        listener.Stop();
                         break;
                     }
+                }
+                // Started with its input redirected (by a test), the end of that input means the
+                // starter is gone, so the server stops too.
+                if (line != null || Console.IsInputRedirected)
+                {
+                    listener.Stop();
                 }
             });
             stdin.IsBackground = true;
