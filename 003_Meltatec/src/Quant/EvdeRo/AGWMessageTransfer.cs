@@ -95,52 +95,8 @@ namespace Quant.EvdeRo
 
         public override BaseNortavelMessage TransferMarketAccountResponse(object obj)
         {
-            LoginParameter param = new LoginParameter();
-            param.Accounts = new ObservableCollection<AccountInfo>();
-            if (obj == null)
-            {
-                param.Code = -1;
-                param.Msg = "网关服务异常";
-                return param;
-            }
-
-            Meltatec.GetMarketAccountRsp rsp = (Meltatec.GetMarketAccountRsp)obj;
-            param.Msg = rsp.OutParam.Msg;
-            if (rsp.OutParam.Code != 0)
-            {
-                param.Code = -1;
-                return param;
-            }
-            param.Time = GetTime(rsp.OutParam.Time);
-            param.CustID = TrimEnd(rsp.OutParam.CustId);
-            param.Code = 0;
-
-            AccountInfo acc = new AccountInfo();
-            acc.CustID = param.CustID;
-            acc.IsLoginEnabled = false;
-
-            acc.MarketAccounts = new List<MarketAccount>();
-            foreach (var account in rsp.OutParam.MarketAccounts)
-            {
-                MarketAccount market = new MarketAccount();
-                market.SecuID = TrimEnd(account.Secuid);
-                // As in the login reply, the last account of an exchange becomes its default.
-                if (account.Market == Meltatec.MarketType.kMarketSSE)
-                {
-                    market.Market = "SH";
-                    acc.DefaultSHAccount = market.SecuID;
-                }
-                else if (account.Market == Meltatec.MarketType.kMarketSZSE)
-                {
-                    market.Market = "SZ";
-                    acc.DefaultSZAccount = market.SecuID;
-                }
-                acc.MarketAccounts.Add(market);
-            }
-
-            param.Accounts.Add(acc);
-
-            return param;
+            // The reply carries its accounts in the same result block as the login reply.
+            return TransferLoginResponse(obj == null ? null : new Meltatec.LoginRsp() { OutParam = ((Meltatec.GetMarketAccountRsp)obj).OutParam });
         }
 
         #endregion

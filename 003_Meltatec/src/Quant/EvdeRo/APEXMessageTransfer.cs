@@ -982,26 +982,8 @@ namespace Quant.EvdeRo
         /// <returns></returns>
         public override NortavelMsg TransferReverseRepurchaseMessage(BatchOrderStockMessage msg)
         {
-            Meltatec.BatchOrderReq request = new Meltatec.BatchOrderReq()
-            {
-                InParam = NORTAVELHelper.GetInFixedParam(msg)
-            };
-            foreach (var item in msg.List)
-            {
-                Meltatec.OrderDetail order = new Meltatec.OrderDetail()
-                {
-                    ProductId = item.StockCode,
-                    Market = Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELMarket(item.MarketID),
-                    OrderSide = Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELOrderSide(item.TradeSide),
-                    OrderType = Meltatec.OrderType.kOrderTypeLMT,
-                    Price = (int)(item.Price * 10000),
-                    Qty = (int)Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELUnit(item.StockCode, item.MarketID, item.OrderQuantity),
-                    StockholderId=item.AccountID
-                };
-                request.Orders.Add(order);
-            }
-
-            return Quant.EvdeRo.NORTAVELHelper.GetMessage(830068, request);
+            // Sent as a new-stock subscription is: the batch's limit orders with their shareholder accounts.
+            return TransferSubscribeNewStockMessage(msg);
         }
         #endregion
 
@@ -1045,26 +1027,8 @@ namespace Quant.EvdeRo
         /// <returns></returns>
         public override NortavelMsg TransferKCAfterHoursPricingMessage(BatchOrderStockMessage msg)
         {
-            Meltatec.BatchOrderReq request = new Meltatec.BatchOrderReq()
-            {
-                InParam = NORTAVELHelper.GetInFixedParam(msg)
-            };
-            foreach (var item in msg.List)
-            {
-                Meltatec.OrderDetail order = new Meltatec.OrderDetail()
-                {
-                    ProductId = item.StockCode,
-                    Market = Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELMarket(item.MarketID),
-                    OrderSide = Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELOrderSide(item.TradeSide),
-                    OrderType = Meltatec.OrderType.kOrderTypeLMT,
-                    Price = (int)(item.Price * 10000),
-                    Qty = (int)Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELUnit(item.StockCode, item.MarketID, item.OrderQuantity),
-                    StockholderId=item.AccountID
-                };
-                request.Orders.Add(order);
-            }
-
-            return Quant.EvdeRo.NORTAVELHelper.GetMessage(830068, request);
+            // Sent as a new-stock subscription is: the batch's limit orders with their shareholder accounts.
+            return TransferSubscribeNewStockMessage(msg);
         }
         #endregion
     }
