@@ -10,7 +10,7 @@ namespace Quant.Core
     /// </summary>
     public static class AppSettings
     {
-        private static readonly Lazy<Dictionary<string, string>> _values = new Lazy<Dictionary<string, string>>(Load);
+        private static readonly Lazy<Dictionary<string, string>> _values = new Lazy<Dictionary<string, string>>(() => ReadFile(SettingsFile));
 
         public static string SettingsFile { get; } = Environment.GetEnvironmentVariable("QUANT_SETTINGS_FILE")
             ?? Path.Combine(AppContext.BaseDirectory, "data", "settings.txt");
@@ -28,15 +28,18 @@ namespace Quant.Core
             return defaultValue;
         }
 
-        private static Dictionary<string, string> Load()
+        /// <summary>
+        /// The key=value lines of a settings-style file; a missing file is logged and gives none.
+        /// </summary>
+        public static Dictionary<string, string> ReadFile(string file)
         {
             var values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-            if (!File.Exists(SettingsFile))
+            if (!File.Exists(file))
             {
-                LogHelper.Error("配置文件不存在：" + SettingsFile);
+                LogHelper.Error("配置文件不存在：" + file);
                 return values;
             }
-            foreach (string line in File.ReadAllLines(SettingsFile))
+            foreach (string line in File.ReadAllLines(file))
             {
                 string text = line.Trim();
                 int index = text.IndexOf('=');

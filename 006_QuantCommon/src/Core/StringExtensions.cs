@@ -9,8 +9,7 @@ namespace Quant.Core
     {
         public static int ToInt32(this string text)
         {
-            int result;
-            return int.TryParse((text ?? string.Empty).Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out result) ? result : 0;
+            return DataConvert.ToInt32(text);
         }
 
         public static double ToDouble(this string text)

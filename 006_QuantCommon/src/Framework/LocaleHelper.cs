@@ -1,3 +1,4 @@
+using Quant.Core;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,7 +10,8 @@ namespace Quant.Framework
     /// </summary>
     public static class LocaleHelper
     {
-        private static readonly Lazy<Dictionary<string, string>> _strings = new Lazy<Dictionary<string, string>>(Load);
+        private static readonly Lazy<Dictionary<string, string>> _strings = new Lazy<Dictionary<string, string>>(
+            () => AppSettings.ReadFile(Path.Combine(AppContext.BaseDirectory, "data", "strings.txt")));
 
         public static string GetString(string key, params object[] args)
         {
@@ -18,20 +20,6 @@ namespace Quant.Framework
                 return key;
             }
             return args.Length == 0 ? text : string.Format(text, args);
-        }
-
-        private static Dictionary<string, string> Load()
-        {
-            var strings = new Dictionary<string, string>();
-            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "data", "strings.txt")))
-            {
-                int index = line.IndexOf('=');
-                if (index > 0)
-                {
-                    strings[line.Substring(0, index)] = line.Substring(index + 1);
-                }
-            }
-            return strings;
         }
     }
 }
