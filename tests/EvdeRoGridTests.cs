@@ -85,14 +85,20 @@ namespace BackEnd.Tests
         public void CancelMatchesCloseTheOrderAndItsCancelRow()
         {
             var cancelable = new ObservableCollection<StockOrderItem> { Order("2001", 1000), Order("2002", 1000) };
-            var orders = new ObservableCollection<StockOrderItem> { Order("2001", 1000), Order("2001", 1000, true), Order("2002", 1000) };
+            var orders = new ObservableCollection<StockOrderItem>();
+            var pager = new PageInfo { PageIndex = 0, PageSize = 10 };
+            // rows as the pushes build them: two orders, then the cancel push of 2001 (its row goes first)
+            NORTAVELHelper.AddOrderRow(new OrderStatusParameter { OrderNo = "2002", OrderQuantity = 1000, OrderStatus = OrderStatus.Reported }, cancelable, orders, null, pager);
+            NORTAVELHelper.AddOrderRow(new OrderStatusParameter { OrderNo = "2001", OrderQuantity = 1000, OrderStatus = OrderStatus.Reported }, cancelable, orders, null, pager);
+            NORTAVELHelper.AddOrderRow(new OrderStatusParameter { OrderNo = "2001", CancelFlag = true, OrderStatus = OrderStatus.Canceling }, cancelable, orders, null, pager);
+            Assert.True(orders[0].CancelFlag);
 
-            // the cancel row shows the cancelled quantity as done, the order is cancelled after its fill
+            // the cancel row shows the cancelled quantity as done, the order row is cancelled after its fill
             NORTAVELHelper.AddDealRow(Match(2001, MatchType.Cancel, 600), cancelable, orders, null, null, null);
             Assert.Equal(new[] { "2002" }, cancelable.Select(p => p.ID).ToArray());
-            Assert.Equal(600, orders[1].MatchQuantity);
-            Assert.Equal(OrderStatus.AllMatched, orders[1].OrderStatus);
-            Assert.Equal(OrderStatus.CanCancel, orders[0].OrderStatus);
+            Assert.Equal(600, orders[0].MatchQuantity);
+            Assert.Equal(OrderStatus.AllMatched, orders[0].OrderStatus);
+            Assert.Equal(OrderStatus.CanCancel, orders[1].OrderStatus);
 
             // a rejection: the order is abolished and there is no cancel row to update
             Assert.False(NORTAVELHelper.AddDealRow(Match(2002, MatchType.Abolish, 0), cancelable, orders, null, null, null));

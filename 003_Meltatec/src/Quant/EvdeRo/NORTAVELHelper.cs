@@ -1461,9 +1461,8 @@ namespace Quant.EvdeRo
                     }
                 }
 
-                // This finds the first row with the order number, which can be either the order
-                // row or its cancel row.
-                var order = OrderSource.FirstOrDefault(p => p.ID == parameter.OrderNo.ToString());
+                // The order row with the order number (CancelFlag false), not its cancel row.
+                var order = OrderSource.FirstOrDefault(p => p.ID == parameter.OrderNo.ToString() && !p.CancelFlag);
                 if (order != null)
                 {
                     if (parameter.MatchType == MatchType.Normal)
