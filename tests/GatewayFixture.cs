@@ -68,6 +68,10 @@ namespace BackEnd.Tests
             var server = Server(type);
             _account = null;
             EvdeRo.Disconnect();
+            // a new session: both stand-ins number orders from the same start, so drop the last session's pushes
+            Orders.Clear();
+            Trades.Clear();
+            Logs.Clear();
             GlobalCache.CurrentLoginType = type;
             var info = new ServerInfo { Host = "127.0.0.1", Port = server.Port };
             if (type == LoginTypeEnum.HT)

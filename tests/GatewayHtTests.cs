@@ -119,8 +119,7 @@ namespace BackEnd.Tests
 
             // The gateway takes the buy and rejects the sell; the batch counts as failed.
             Assert.False(result.IsSuccess);
-            Assert.StartsWith("万科A", result.Error);
-            Assert.Contains("委托股数：900000", result.Error);
+            Assert.Equal("万科A可用股份不足，委托股数：900000，委托价格：15.00\n", result.Error);
             GatewayFixture.WaitFor(() => _gw.Logs.Any(p => p.Content == "万科A普通卖出委托发送失败，委托股数：900000，委托价格：15.00"));
             Assert.Contains(_gw.Logs, p => p.Content == "浦发银行普通买入委托发送成功，委托股数：300，委托价格：10.10");
             GatewayFixture.WaitFor(() => _gw.Orders.Any(p => p.StockCode == "600000" && p.Price == 10.10m && p.OrderStatus == OrderStatus.AllMatched));

@@ -350,14 +350,13 @@ namespace Quant.EvdeRo
                                 // Per-item codes are matched to the request list by position, so
                                 // the server must return results in request order. The list
                                 // lengths must match as well, or list[i] goes out of range. Each
-                                // failed line reuses the batch-level Error text, which is usually
-                                // empty when the batch succeeded. For example, a failure reads
-                                // "<name>，委托股数：100，委托价格：10.5".
+                                // failed line carries that item's own message, e.g.
+                                // "<name><reason>，委托股数：100，委托价格：10.5".
                                 for (int i = 0; i < parameter.List.Count; i++)
                                 {
                                     if (parameter.List[i].Code != 0)
                                     {
-                                        failDescription += string.Format("{0}{1}，委托股数：{2}，委托价格：{3}", list[i].StockName, result.Error, list[i].OrderQuantity, list[i].Price) + "\n";
+                                        failDescription += string.Format("{0}{1}，委托股数：{2}，委托价格：{3}", list[i].StockName, parameter.List[i].Msg, list[i].OrderQuantity, list[i].Price) + "\n";
                                         result.IsSuccess = false;
                                     }
                                 }
@@ -1562,12 +1561,12 @@ namespace Quant.EvdeRo
                             {
                                 // HT results are matched to request items by position, as in
                                 // OrderStock. One failed item marks the whole batch as failed, and
-                                // each failed line repeats the batch Error text.
+                                // each failed line carries that item's own message.
                                 for (int i = 0; i < parameter.List.Count; i++)
                                 {
                                     if (parameter.List[i].Code != 0)
                                     {
-                                        failDescription += string.Format("{0}{1}，委托股数：{2}，委托价格：{3}", list[i].StockName, result.Error, list[i].OrderQuantity, list[i].Price) + "\n";
+                                        failDescription += string.Format("{0}{1}，委托股数：{2}，委托价格：{3}", list[i].StockName, parameter.List[i].Msg, list[i].OrderQuantity, list[i].Price) + "\n";
                                         result.IsSuccess = false;
                                     }
                                 }
