@@ -210,6 +210,25 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void J15_MatchPushWithPaddedCode_CountsUnitsOfTheTrimmedCode()
+        {
+            // a gateway that pads its strings: 10 lots of an SH repo are still 100 units
+            var push = new Meltatec.StockMatchPush
+            {
+                OutParam = new Meltatec.OutFixedParam(),
+                Market = Meltatec.MarketType.kMarketSSE,
+                Stkcode = "204001  ",
+                Matchqty = 10,
+                Orderqty = 10
+            };
+
+            var param = (TradeReturnParameter)new AGWMessageTransfer().TransferTradeReturnResponse(push);
+
+            Assert.Equal(100, param.LastQuantity);
+            Assert.Equal(100, param.OrderQuantity);
+        }
+
+        [Fact]
         public void J20_AfterHoursSaleAndEtfCreateRedeem_MoveCashAndHoldings()
         {
             _gw.LogIn(LoginTypeEnum.WM);

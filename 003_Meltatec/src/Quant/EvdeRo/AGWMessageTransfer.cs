@@ -642,13 +642,13 @@ namespace Quant.EvdeRo
             param.MatchType = NORTAVELHelper.ToSystemMatchType(rsp.Matchtype);
             param.MatchTypeText = NORTAVELHelper.ToSystemMatchTypeText(param.MatchType);
             param.OrderPrice = (decimal)(rsp.Orderprice / 10000.0);
-            param.OrderQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(rsp.Stkcode, (int)rsp.Market, rsp.Orderqty);
+            param.OrderQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(param.StockCode, (int)rsp.Market, rsp.Orderqty);
 
             param.TradeSide = NORTAVELHelper.GetTradeSide((int)rsp.Side);
             param.TradeSideText = NORTAVELHelper.GetTradeSideText((int)rsp.Side, Meltatec.CancelFlag.kCancelFlagF);
             param.ExecID = TrimEnd(rsp.Matchcode);
             param.LastPrice = (decimal)(rsp.Matchprice / 10000.0);
-            param.LastQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(rsp.Stkcode, (int)rsp.Market, rsp.Matchqty);
+            param.LastQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(param.StockCode, (int)rsp.Market, rsp.Matchqty);
 
             param.TotalValueTrade = (decimal)(rsp.Matchamt / 10000.0);
             param.TransactTime = GetTime(rsp.Matchtime);
@@ -794,12 +794,11 @@ namespace Quant.EvdeRo
             param.Code = 0;
 
             var list = new List<NewStockQuotaItem>();
-            // The account is looked up by the trimmed id, but FundID below stores it untrimmed.
             var myAccount = AccountManager.GetAccount(TrimEnd(rsp.OutParam.AccountId));
             foreach (var item in rsp.Items)
             {
                 NewStockQuotaItem quota = new NewStockQuotaItem();
-                quota.FundID = rsp.OutParam.AccountId;
+                quota.FundID = TrimEnd(rsp.OutParam.AccountId);
 
                 quota.MarketID = (int)item.Market;
                 quota.Market = MarketManager.GetMarketByID(quota.MarketID.ToString());
