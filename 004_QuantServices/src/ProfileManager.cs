@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 
 namespace Quant.Services
 {
@@ -37,9 +36,7 @@ namespace Quant.Services
                 values[key] = value;
                 string file = GetFile(fundID);
                 Directory.CreateDirectory(Path.GetDirectoryName(file));
-                string temp = file + ".tmp";
-                File.WriteAllText(temp, JsonConvert.SerializeObject(values, Formatting.Indented));
-                File.Move(temp, file, true);
+                File.WriteAllText(file, JsonConvert.SerializeObject(values, Formatting.Indented));
             }
         }
 
@@ -55,9 +52,7 @@ namespace Quant.Services
 
         private static string GetFile(string fundID)
         {
-            char[] invalid = Path.GetInvalidFileNameChars();
-            string name = new string((fundID ?? string.Empty).Select(p => invalid.Contains(p) ? '_' : p).ToArray());
-            return Path.Combine(ProfileSetting.DataDir, "profiles", (name.Length == 0 ? "_" : name) + ".json");
+            return Path.Combine(ProfileSetting.DataDir, "profiles", fundID + ".json");
         }
     }
 }

@@ -6,8 +6,7 @@ namespace Quant.Services
 {
     /// <summary>
     /// Folders of the user's files (settings DataDir and StockDataDir). When a setting is empty,
-    /// the folder is under the program folder, or under the temporary folder when the program
-    /// folder cannot be written. Each folder is created when it is asked for.
+    /// the folder is under the program folder. Each folder is created when it is asked for.
     /// </summary>
     public static class ProfileSetting
     {
@@ -37,17 +36,6 @@ namespace Quant.Services
             if (string.IsNullOrEmpty(dir))
             {
                 dir = Path.Combine(AppContext.BaseDirectory, defaultName);
-                try
-                {
-                    Directory.CreateDirectory(dir);
-                    string probe = Path.Combine(dir, ".write-test");
-                    File.WriteAllText(probe, string.Empty);
-                    File.Delete(probe);
-                }
-                catch (Exception)
-                {
-                    dir = Path.Combine(Path.GetTempPath(), "quant", defaultName);
-                }
             }
             Directory.CreateDirectory(dir);
             return dir;

@@ -18,7 +18,6 @@ namespace Quant.UnifiedApi
             public int Port;
             public string Username;
             public bool Open;
-            public string LoginAccount;
         }
 
         private static readonly object _lock = new object();
@@ -65,7 +64,6 @@ namespace Quant.UnifiedApi
                 if (freeMem)
                     _connections.Remove(handle);
                 connection.Open = false;
-                connection.LoginAccount = null;
             }
         }
 
@@ -118,7 +116,6 @@ namespace Quant.UnifiedApi
                     return 1;
                 }
                 connection.Open = true;
-                connection.LoginAccount = loginAccount;
                 Write(retMsg, msgSize, string.Format("code=0;msg=login ok;orgid={0};type={1};account={2};netaddr={3};operateorgid={4};operway={5};user={6}{7}",
                     loginOrgid, loginType, loginAccount, loginNetaddr, operateOrgid, operway, connection.Username, extra));
                 return 0;

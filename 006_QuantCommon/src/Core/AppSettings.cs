@@ -5,15 +5,14 @@ using System.IO;
 namespace Quant.Core
 {
     /// <summary>
-    /// The client's settings, read from data/settings.txt beside the program (or the file named by
-    /// QUANT_SETTINGS_FILE): one key=value line each; lines starting with '#' are comments.
+    /// The client's settings, read from data/settings.txt beside the program: one key=value line
+    /// each; lines starting with '#' are comments.
     /// </summary>
     public static class AppSettings
     {
         private static readonly Lazy<Dictionary<string, string>> _values = new Lazy<Dictionary<string, string>>(() => ReadFile(SettingsFile));
 
-        public static string SettingsFile { get; } = Environment.GetEnvironmentVariable("QUANT_SETTINGS_FILE")
-            ?? Path.Combine(AppContext.BaseDirectory, "data", "settings.txt");
+        public static string SettingsFile { get; } = Path.Combine(AppContext.BaseDirectory, "data", "settings.txt");
 
         /// <summary>
         /// A setting's text, or defaultValue when it is missing or empty.

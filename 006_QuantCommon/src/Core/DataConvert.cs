@@ -1,4 +1,3 @@
-using System;
 using System.Globalization;
 
 namespace Quant.Core
@@ -18,24 +17,12 @@ namespace Quant.Core
             {
                 return 0;
             }
-            if (value is IConvertible && !(value is string))
-            {
-                try
-                {
-                    return Convert.ToInt32(value, CultureInfo.InvariantCulture);
-                }
-                catch (Exception)
-                {
-                    return 0;
-                }
-            }
             int result;
             return int.TryParse(value.ToString().Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out result) ? result : 0;
         }
 
         /// <summary>
-        /// The value as a bool: "true"/"false" in any case, or a number (non-zero is true); anything
-        /// else gives false.
+        /// The value as a bool: "true"/"false" in any case; anything else gives false.
         /// </summary>
         public static bool ToBoolean(object value)
         {
@@ -47,14 +34,8 @@ namespace Quant.Core
             {
                 return (bool)value;
             }
-            string text = value.ToString().Trim();
             bool result;
-            if (bool.TryParse(text, out result))
-            {
-                return result;
-            }
-            long number;
-            return long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out number) && number != 0;
+            return bool.TryParse(value.ToString().Trim(), out result) && result;
         }
     }
 }

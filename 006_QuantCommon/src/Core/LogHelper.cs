@@ -4,7 +4,7 @@ using System.IO;
 namespace Quant.Core
 {
     /// <summary>
-    /// Writes timestamped lines to the log file (QUANT_LOG_FILE, or logs/quant.log beside the program).
+    /// Writes timestamped lines to the log file (logs/quant.log beside the program).
     /// </summary>
     public static class LogHelper
     {
@@ -15,8 +15,7 @@ namespace Quant.Core
         /// </summary>
         public static bool IsDebug { get; set; }
 
-        public static string LogFile { get; set; } = Environment.GetEnvironmentVariable("QUANT_LOG_FILE")
-            ?? Path.Combine(AppContext.BaseDirectory, "logs", "quant.log");
+        public static string LogFile { get; set; } = Path.Combine(AppContext.BaseDirectory, "logs", "quant.log");
 
         public static void Info(string msg)
         {

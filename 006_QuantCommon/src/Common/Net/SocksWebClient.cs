@@ -8,19 +8,8 @@ namespace Quant.Common.Net
     public class SocksWebClient : WebClient
     {
         /// <summary>
-        /// The client's name; when not empty it is sent as the User-Agent.
+        /// The client's name.
         /// </summary>
         public string Name { get; set; }
-
-        protected override WebRequest GetWebRequest(System.Uri address)
-        {
-            WebRequest request = base.GetWebRequest(address);
-            HttpWebRequest http = request as HttpWebRequest;
-            if (http != null && !string.IsNullOrEmpty(Name))
-            {
-                http.UserAgent = Name;
-            }
-            return request;
-        }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 
 namespace Quant.Common.Utils
 {
@@ -12,8 +11,7 @@ namespace Quant.Common.Utils
         private static readonly Lazy<string> _diskID = new Lazy<string>(ReadDiskID);
 
         /// <summary>
-        /// The serial number of the first disk that reports one (Linux: /sys/block/*/device/serial),
-        /// else the machine id (/etc/machine-id), else the machine name. Never throws.
+        /// The machine id (/etc/machine-id), else the machine name. Never throws.
         /// </summary>
         public static string GetDiskID()
         {
@@ -24,47 +22,12 @@ namespace Quant.Common.Utils
         {
             try
             {
-                if (Directory.Exists("/sys/block"))
-                {
-                    foreach (string dir in Directory.GetDirectories("/sys/block").OrderBy(p => p, StringComparer.Ordinal))
-                    {
-                        string name = Path.GetFileName(dir);
-                        if (name.StartsWith("loop") || name.StartsWith("ram"))
-                        {
-                            continue;
-                        }
-                        string serial = ReadFirstLine(Path.Combine(dir, "device", "serial"));
-                        if (!string.IsNullOrEmpty(serial))
-                        {
-                            return serial;
-                        }
-                    }
-                }
-                foreach (string file in new[] { "/etc/machine-id", "/var/lib/dbus/machine-id" })
-                {
-                    string id = ReadFirstLine(file);
-                    if (!string.IsNullOrEmpty(id))
-                    {
-                        return id;
-                    }
-                }
+                string id = File.Exists("/etc/machine-id") ? File.ReadAllText("/etc/machine-id").Trim() : string.Empty;
+                return id.Length > 0 ? id : Environment.MachineName;
+            }
+            catch (Exception)
+            {
                 return Environment.MachineName;
-            }
-            catch (Exception)
-            {
-                return string.Empty;
-            }
-        }
-
-        private static string ReadFirstLine(string file)
-        {
-            try
-            {
-                return File.Exists(file) ? (File.ReadLines(file).FirstOrDefault() ?? string.Empty).Trim() : string.Empty;
-            }
-            catch (Exception)
-            {
-                return string.Empty;
             }
         }
     }
