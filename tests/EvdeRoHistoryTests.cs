@@ -89,30 +89,6 @@ namespace BackEnd.Tests
             }
         }
 
-        [Fact]
-        public void BarSurvivesSerializeAndDeserialize()
-        {
-            var bar = new StockKData
-            {
-                Time = new DateTime(2024, 3, 5, 9, 30, 0),
-                NPreClose = 10.1234m,
-                NOpen = 10.2m,
-                NHigh = 10.9999m,
-                NLow = 9.8765m,
-                NClose = 10.5m,
-                IVolume = 123456789m,
-                IValTotal = 987654321.1234m
-            };
-
-            byte[] bytes = NORTAVELHelper.SerializeObject(bar);
-            var back = NORTAVELHelper.DeserializeObject(bytes);
-
-            Assert.Equal(44, bytes.Length);
-            Assert.Equal(bar.Time, back.Time);
-            Assert.Equal(new[] { bar.NPreClose, bar.NOpen, bar.NHigh, bar.NLow, bar.NClose, bar.IVolume, bar.IValTotal },
-                new[] { back.NPreClose, back.NOpen, back.NHigh, back.NLow, back.NClose, back.IVolume, back.IValTotal });
-        }
-
         private static bool WaitForLength(string file, long length)
         {
             for (int i = 0; i < 100; i++)

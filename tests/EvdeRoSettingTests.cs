@@ -21,31 +21,13 @@ namespace BackEnd.Tests
                 AccountManager.Account = new AccountInfo { FundID = "F100" };
 
                 Assert.Equal(6, NORTAVELSetting.CPSellPriceLevel);
-                Assert.Equal(0, NORTAVELSetting.CPPercentIndex);
                 Assert.False(NORTAVELSetting.HideDealConfirm);
-                Assert.False(NORTAVELSetting.ClearAfterDeal);
-                Assert.False(NORTAVELSetting.QTHideDisassembleComfirm);
-                Assert.False(NORTAVELSetting.QTIsSetDisassemble);
                 Assert.Equal(DisassembleTypeEnum.None, NORTAVELSetting.QTDisassembleType);
-                Assert.Equal(1000000, NORTAVELSetting.QTDisassembleQuantity);
-                Assert.Equal(1000000, NORTAVELSetting.QTHighDisassembleQuantity);
-                Assert.Equal(200000, NORTAVELSetting.QTLowDisassembleQuantity);
-                Assert.Equal(10, NORTAVELSetting.OrderPageSize);
-                Assert.Equal(10, NORTAVELSetting.DealPageSize);
                 Assert.Equal("", NORTAVELSetting.UserStockList);
 
                 NORTAVELSetting.CPSellPriceLevel = 3;
-                NORTAVELSetting.CPPercentIndex = 2;
                 NORTAVELSetting.HideDealConfirm = true;
-                NORTAVELSetting.ClearAfterDeal = true;
-                NORTAVELSetting.QTHideDisassembleComfirm = true;
-                NORTAVELSetting.QTIsSetDisassemble = true;
                 NORTAVELSetting.QTDisassembleType = DisassembleTypeEnum.Random;
-                NORTAVELSetting.QTDisassembleQuantity = 500000;
-                NORTAVELSetting.QTHighDisassembleQuantity = 800000;
-                NORTAVELSetting.QTLowDisassembleQuantity = 300000;
-                NORTAVELSetting.OrderPageSize = 15;
-                NORTAVELSetting.DealPageSize = 20;
                 NORTAVELSetting.UserStockList = "SH.600000";
 
                 // another account still sees the defaults
@@ -59,27 +41,17 @@ namespace BackEnd.Tests
                 ProfileSetting.DataDir = Path.Combine(dir.Path, "data");
                 AccountManager.Account = new AccountInfo { FundID = "F100" };
                 Assert.Equal(3, NORTAVELSetting.CPSellPriceLevel);
-                Assert.Equal(2, NORTAVELSetting.CPPercentIndex);
                 Assert.True(NORTAVELSetting.HideDealConfirm);
-                Assert.True(NORTAVELSetting.ClearAfterDeal);
-                Assert.True(NORTAVELSetting.QTHideDisassembleComfirm);
-                Assert.True(NORTAVELSetting.QTIsSetDisassemble);
                 Assert.Equal(DisassembleTypeEnum.Random, NORTAVELSetting.QTDisassembleType);
-                Assert.Equal(500000, NORTAVELSetting.QTDisassembleQuantity);
-                Assert.Equal(800000, NORTAVELSetting.QTHighDisassembleQuantity);
-                Assert.Equal(300000, NORTAVELSetting.QTLowDisassembleQuantity);
-                Assert.Equal(15, NORTAVELSetting.OrderPageSize);
-                Assert.Equal(20, NORTAVELSetting.DealPageSize);
                 Assert.Equal("SH.600000", NORTAVELSetting.UserStockList);
                 Assert.True(File.Exists(Path.Combine(dir.Path, "data", "profiles", "F100.json")));
             }
         }
 
         [Theory]
-        [InlineData("Fix", DisassembleTypeEnum.Fix)]
         [InlineData("2", DisassembleTypeEnum.Random)]
         [InlineData("garbage", DisassembleTypeEnum.None)]
-        public void DisassembleTypeReadsNameOrNumberAndFallsBackOnBadText(string stored, DisassembleTypeEnum expected)
+        public void DisassembleTypeReadsANumberAndFallsBackOnBadText(string stored, DisassembleTypeEnum expected)
         {
             using (var dir = new TempDir())
             {

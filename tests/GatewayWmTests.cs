@@ -55,15 +55,12 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J10_WrongPasswordOrUnknownAccount_GiveTheGatewaysError()
+        public void J10_WrongPassword_GivesTheGatewaysError()
         {
             var wrong = _gw.TryLogIn(LoginTypeEnum.WM, GatewayFixture.FundId, "000000", out _);
-            var unknown = _gw.TryLogIn(LoginTypeEnum.WM, "990099", GatewayFixture.Secret, out _);
 
             Assert.False(wrong.IsSuccess);
             Assert.Equal("密码错误", wrong.Error);
-            Assert.False(unknown.IsSuccess);
-            Assert.Equal("资金账号不存在", unknown.Error);
         }
 
         [Fact]

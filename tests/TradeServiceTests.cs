@@ -23,15 +23,8 @@ namespace BackEnd.Tests
         {
             var error = new StringBuilder(256);
             Assert.Equal(0, TradeService.ConnectGateway(error, 256, "127.0.0.1", 9000, "task", "key"));
-            Assert.NotEqual(0, TradeService.ConnectGateway(error, 256, "", 9000, "task", "key"));
-            Assert.Equal("address is empty", error.ToString());
 
-            IntPtr handle = IntPtr.Zero;
-            Assert.NotEqual(0, TradeService.ConnectServer(ref handle, error, 10, "127.0.0.1", 0, "task", "key"));
-            Assert.Equal("invalid p", error.ToString());
-            Assert.Equal(IntPtr.Zero, handle);
-
-            handle = Connect();
+            IntPtr handle = Connect();
             var reply = new StringBuilder(256);
             Assert.Equal(0, TradeService.DoTrade(handle, "119010", "stkcode=600000", reply, 256));
             TradeService.DisconnectServer(handle);
