@@ -176,6 +176,16 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void J16_CancelRejectedWithAPositiveCode_IsAFailure()
+        {
+            var rsp = new Meltatec.CancelOrderRsp { OutParam = new Meltatec.OutFixedParam { Code = 302, Msg = "不能撤单" } };
+
+            var param = (StockCancelParameter)new AGWMessageTransfer().TransferDoCancelResponse(rsp);
+
+            Assert.Equal(-1, param.Code);
+        }
+
+        [Fact]
         public void J18_NewStockQuota_PerShareholderAccount_AndSubscriptionWithinIt()
         {
             _gw.LogIn(LoginTypeEnum.WM);

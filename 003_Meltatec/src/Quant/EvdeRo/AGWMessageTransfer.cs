@@ -689,9 +689,7 @@ namespace Quant.EvdeRo
             }
 
             Meltatec.CancelOrderRsp rsp = (Meltatec.CancelOrderRsp)obj;
-            // Only negative codes count as failure here. Positive codes are treated as success,
-            // which differs from the "!= 0" test used in every other response.
-            if (rsp.OutParam.Code < 0)
+            if (rsp.OutParam.Code != 0)
             {
                 param.Code = -1;
                 param.Msg = rsp.OutParam.Msg;
