@@ -89,6 +89,25 @@ namespace BackEnd.Tests
             }
         }
 
+        [Fact]
+        public void ACacheFileWithAShortRecordIsFetchedAnew()
+        {
+            using (var dir = new TempDir())
+            {
+                string server = dir.Sub("history");
+                File.WriteAllText(Path.Combine(server, "SZ.000001_0.csv"), Bars);
+                ProfileSetting.StockDataDir = dir.Sub("stock");
+                string cacheFile = ProfileSetting.StockDataDir + "\\" + "SZ.000001_0_0";
+                NORTAVELHelper.WriteStockHistoryFile(new Quant.Common.Models.NORTAVEL.StockKDataProfile { Version = "1.0", StockCode = "000001", Market = "SZ", StartTime = new DateTime(2024, 1, 2), EndTime = new DateTime(2024, 1, 2), List = new System.Collections.ObjectModel.ObservableCollection<StockKData>() });
+                File.AppendAllText(cacheFile, "short");
+
+                var list = NORTAVELHelper.GetStockDayHistory(StockDictionary.GetStockByCode("000001", "SZ"), DateTime.Today, DateTime.Today, default(KdataRestoreType), new MdApi(server));
+
+                Assert.Equal(3, list.Count);
+                Assert.True(WaitForLength(cacheFile, 230 + 3 * 44), "cache file not rewritten");
+            }
+        }
+
         private static bool WaitForLength(string file, long length)
         {
             for (int i = 0; i < 100; i++)

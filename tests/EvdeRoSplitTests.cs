@@ -52,7 +52,7 @@ namespace BackEnd.Tests
 
                 Assert.Equal(5000000, pieces.Sum());
                 Assert.All(pieces, p => Assert.Equal(0, p % 100));
-                Assert.All(pieces, p => Assert.InRange(p, 1, high - 100));
+                Assert.All(pieces, p => Assert.InRange(p, 1, high));
                 // every piece but the last is above the low bound; the last takes what is left
                 Assert.All(pieces.Take(pieces.Count - 1), p => Assert.True(p > low));
             }

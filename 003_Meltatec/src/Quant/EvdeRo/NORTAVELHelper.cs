@@ -461,17 +461,16 @@ namespace Quant.EvdeRo
                         //拆单最大值
                         var maxStep = (unTradeQuantity - lowDisassembleQuantity) / quantityUnit;
                         //拉单倍数
-                        var stepCount = rnd.Next(1, Math.Max(maxStep, 1));
+                        var stepCount = rnd.Next(1, Math.Max(maxStep, 1) + 1);
                         tradeVol = Math.Min(unTradeQuantity, stepCount * quantityUnit + lowDisassembleQuantity);
                     }
                     else
                     {
                         //拆单最大值
                         var maxStep = (highDisassembleQuantity - lowDisassembleQuantity) / quantityUnit; 
-                        // maxStep must be at least 1 or Next throws. For example, with high 1000,
-                        // low 200 and unit 100, maxStep is 8, the step is 1 to 7, and a slice is
-                        // 300 to 900, never reaching high.
-                        tradeVol = rnd.Next(1, maxStep) * quantityUnit + lowDisassembleQuantity;
+                        // For example, with high 1000, low 200 and unit 100, maxStep is 8, the step
+                        // is 1 to 8, and a slice is 300 to 1000.
+                        tradeVol = rnd.Next(1, maxStep + 1) * quantityUnit + lowDisassembleQuantity;
                     }
                 }
                
@@ -717,6 +716,12 @@ namespace Quant.EvdeRo
         public static ObservableCollection<StockKData> GetStockDayHistory(StockInfoItem item, DateTime startTime, DateTime endTime, KdataRestoreType restoreType, MdApi mdApi)
         {
             StockKDataProfile profile = ReadStockHistoryFile(item.StockCode, item.Market, PeriodTypeEnum.Day, restoreType);
+            if (profile == null)
+            {
+                // A cache file that does not read back whole is deleted and fetched anew.
+                File.Delete(ProfileSetting.StockDataDir + "\\" + item.Market + "." + item.StockCode + "_" + ((int)PeriodTypeEnum.Day).ToString() + "_" + ((int)restoreType).ToString());
+                profile = ReadStockHistoryFile(item.StockCode, item.Market, PeriodTypeEnum.Day, restoreType);
+            }
             // The server is contacted only when the cached data ends before today, so bars for
             // today are never fetched once the file reaches today.
             if (profile.EndTime.Date < DateTime.Now.Date)
@@ -1668,6 +1673,7 @@ namespace Quant.EvdeRo
                     }
                     else
                     {
+                        item.OrderStatus = parameter.OrderStatus;
                         OrderSource.Insert(0, (StockOrderItem)item.Clone());
                         OrderPager.TotalCount++;
                     }
