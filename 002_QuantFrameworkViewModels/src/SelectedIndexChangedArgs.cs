@@ -10,12 +10,12 @@ namespace Quant.Framework.ViewModels
         /// <summary>
         /// The new selected index
         /// </summary>
-        int NewSelectedIndex {get;set;}
+        public int NewSelectedIndex {get;set;}
 
         /// <summary>
         /// The instrument that is now selected
         /// </summary>
-        InstrumentDescriptor NewSelectedInstrument {get;set;}
+        public InstrumentDescriptor NewSelectedInstrument {get;set;}
     }
 
     /// <summary>
