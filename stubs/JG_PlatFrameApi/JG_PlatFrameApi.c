@@ -1,6 +1,6 @@
 /*
  * Stand-in for the native platform-frame host JG_PlatFrameApi.dll (Windows UI-module host) that
- * 001_CSJGPFApi calls through [DllImport("JG_PlatFrameApi.dll")], cdecl.
+ * CSJGPFApi calls through [DllImport("JG_PlatFrameApi.dll")], cdecl.
  * It has the five exports, decodes what each call receives (server and account structs, client
  * info, module codes, window sizes, hide/restore flag) and appends one line per call to the log
  * file named by the environment variable JGPF_LOG (if unset: JG_PlatFrameApi.log beside this
