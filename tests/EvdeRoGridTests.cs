@@ -11,7 +11,7 @@ using Xunit;
 namespace BackEnd.Tests
 {
     /// <summary>
-    /// J26: grid helpers (deal and order pushes into the grids, position values, the user's stock
+    /// Grid helpers (deal and order pushes into the grids, position values, the user's stock
     /// list, drop-down models, period helpers).
     /// </summary>
     [Collection("EvdeRo")]

@@ -11,7 +11,7 @@ using Xunit;
 namespace BackEnd.Tests
 {
     /// <summary>
-    /// J25: day K-line history from the history server (MdApi) and its file cache.
+    /// Day K-line history from the history server (MdApi) and its file cache.
     /// </summary>
     [Collection("EvdeRo")]
     public class EvdeRoHistoryTests

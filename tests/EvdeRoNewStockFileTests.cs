@@ -11,7 +11,7 @@ using Xunit;
 namespace BackEnd.Tests
 {
     /// <summary>
-    /// J17 (WM path): today's IPO list from the exchanges' files on the update server.
+    /// Today's IPO list (WM path) from the exchanges' files on the update server.
     /// </summary>
     [Collection("EvdeRo")]
     public class EvdeRoNewStockFileTests

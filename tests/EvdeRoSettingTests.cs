@@ -7,7 +7,7 @@ using Xunit;
 namespace BackEnd.Tests
 {
     /// <summary>
-    /// J23: per-account settings kept through ProfileManager.
+    /// Per-account settings kept through ProfileManager.
     /// </summary>
     [Collection("EvdeRo")]
     public class EvdeRoSettingTests

@@ -6,7 +6,7 @@ using Xunit;
 namespace BackEnd.Tests
 {
     /// <summary>
-    /// J24: order splitting and its parameter checks.
+    /// Order splitting and its parameter checks.
     /// </summary>
     public class EvdeRoSplitTests
     {

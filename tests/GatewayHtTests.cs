@@ -8,8 +8,8 @@ using static BackEnd.Tests.GatewayWmTests;
 namespace BackEnd.Tests
 {
     /// <summary>
-    /// Jobs J10-J21 through NORTAVELManager for login type HT (APEX gateway, APEXMessageTransfer),
-    /// where its path differs from WM. Reconnect (J22) takes the same path as WM.
+    /// The gateway jobs through NORTAVELManager for login type HT (APEX gateway, APEXMessageTransfer),
+    /// where its path differs from WM. Reconnect takes the same path as WM.
     /// </summary>
     [Collection("EvdeRo")]
     public class GatewayHtTests
@@ -22,7 +22,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J10_LogIn_QueriesMarketAccountsSeparately()
+        public void LogIn_QueriesMarketAccountsSeparately()
         {
             var result = _gw.TryLogIn(LoginTypeEnum.HT, GatewayFixture.FundId, GatewayFixture.Secret, out var account);
 
@@ -36,7 +36,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J10_WrongPassword_GivesTheGatewaysError()
+        public void WrongPassword_GivesTheGatewaysError()
         {
             // HT sends the secret as it is, so the encoded form the WM gateway takes is wrong here.
             var result = _gw.TryLogIn(LoginTypeEnum.HT, GatewayFixture.FundId, Quant.Common.StockApi.StockEncode(GatewayFixture.Secret), out _);
@@ -46,7 +46,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J11_FundQuery_ReportsFrozenCashAndAssets()
+        public void FundQuery_ReportsFrozenCashAndAssets()
         {
             _gw.LogIn(LoginTypeEnum.HT);
             var before = NORTAVELManager.FundQuery();
@@ -63,7 +63,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J12_PositionQuery_OnePage()
+        public void PositionQuery_OnePage()
         {
             _gw.LogIn(LoginTypeEnum.HT);
 
@@ -78,7 +78,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J13_OrderQuery_ShowsAFilledOrder_NewestFirst()
+        public void OrderQuery_ShowsAFilledOrder_NewestFirst()
         {
             _gw.LogIn(LoginTypeEnum.HT);
             Assert.True(NORTAVELManager.OrderStock(Lots(("600000", "浦发银行", 1, TradeSideEnum.Buy, 10.00m, 400))).IsSuccess);
@@ -94,7 +94,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J14_TradeQuery_ShowsTheFill()
+        public void TradeQuery_ShowsTheFill()
         {
             _gw.LogIn(LoginTypeEnum.HT);
             Assert.True(NORTAVELManager.OrderStock(Lots(("600000", "浦发银行", 1, TradeSideEnum.Buy, 10.05m, 200))).IsSuccess);
@@ -109,7 +109,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J15_OrderStock_ReportsEachRejectedOrder_AndLogsEveryLine()
+        public void OrderStock_ReportsEachRejectedOrder_AndLogsEveryLine()
         {
             _gw.LogIn(LoginTypeEnum.HT);
 
@@ -130,7 +130,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J16_Cancel_OpenOrderOnlyOnce()
+        public void Cancel_OpenOrderOnlyOnce()
         {
             _gw.LogIn(LoginTypeEnum.HT);
             Assert.True(NORTAVELManager.OrderStock(Lots(("000002", "万科A", 2, TradeSideEnum.Sell, 17.00m, 200))).IsSuccess);
@@ -149,7 +149,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J17_NewStockList_FromTheGateway()
+        public void NewStockList_FromTheGateway()
         {
             _gw.LogIn(LoginTypeEnum.HT);
 
@@ -162,7 +162,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J18_NewStockQuota_AllMarketsAtOnce_AndSubscriptionWithinIt()
+        public void NewStockQuota_AllMarketsAtOnce_AndSubscriptionWithinIt()
         {
             _gw.LogIn(LoginTypeEnum.HT);
 
@@ -178,7 +178,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J19_ReverseRepurchase_LendsCash()
+        public void ReverseRepurchase_LendsCash()
         {
             _gw.LogIn(LoginTypeEnum.HT);
             var before = NORTAVELManager.FundQuery();
@@ -192,7 +192,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J20_AfterHoursSaleAndEtfCreateRedeem_MoveCashAndHoldings()
+        public void AfterHoursSaleAndEtfCreateRedeem_MoveCashAndHoldings()
         {
             _gw.LogIn(LoginTypeEnum.HT);
             var cash = NORTAVELManager.FundQuery().LeavesValue;
@@ -212,7 +212,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J21_FundTransfer_MovesCashBetweenBankAndAccount_AndIsRecorded()
+        public void FundTransfer_MovesCashBetweenBankAndAccount_AndIsRecorded()
         {
             _gw.LogIn(LoginTypeEnum.HT);
             var bank = NORTAVELManager.BankFundQuery().LeavesValue;

@@ -9,7 +9,7 @@ using Xunit;
 namespace BackEnd.Tests
 {
     /// <summary>
-    /// Jobs J10-J22 through NORTAVELManager for login type WM (AGW gateway, AGWMessageTransfer).
+    /// The gateway jobs through NORTAVELManager for login type WM (AGW gateway, AGWMessageTransfer).
     /// Every test leaves the gateway's state usable by the others and asserts changes, not totals.
     /// </summary>
     [Collection("EvdeRo")]
@@ -41,7 +41,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J10_LogIn_TakesMarketAccountsFromTheLoginReply()
+        public void LogIn_TakesMarketAccountsFromTheLoginReply()
         {
             var result = _gw.TryLogIn(LoginTypeEnum.WM, GatewayFixture.FundId, GatewayFixture.Secret, out var account);
 
@@ -55,7 +55,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J10_WrongPassword_GivesTheGatewaysError()
+        public void WrongPassword_GivesTheGatewaysError()
         {
             var wrong = _gw.TryLogIn(LoginTypeEnum.WM, GatewayFixture.FundId, "000000", out _);
 
@@ -64,7 +64,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J11_FundQuery_OpenBuyHoldsBackAvailableCashOnly()
+        public void FundQuery_OpenBuyHoldsBackAvailableCashOnly()
         {
             _gw.LogIn(LoginTypeEnum.WM);
             var before = NORTAVELManager.FundQuery();
@@ -80,7 +80,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J12_PositionQuery_GathersAllPagesSortedByCode()
+        public void PositionQuery_GathersAllPagesSortedByCode()
         {
             _gw.LogIn(LoginTypeEnum.WM);
 
@@ -98,7 +98,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J13_OrderQuery_ShowsAFilledOrder()
+        public void OrderQuery_ShowsAFilledOrder()
         {
             _gw.LogIn(LoginTypeEnum.WM);
             Assert.True(NORTAVELManager.OrderStock(Lots(("600000", "浦发银行", 1, TradeSideEnum.Buy, 10.00m, 400))).IsSuccess);
@@ -115,7 +115,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J14_TradeQuery_ShowsTheFill()
+        public void TradeQuery_ShowsTheFill()
         {
             _gw.LogIn(LoginTypeEnum.WM);
             Assert.True(NORTAVELManager.OrderStock(Lots(("600000", "浦发银行", 1, TradeSideEnum.Buy, 10.05m, 200))).IsSuccess);
@@ -132,7 +132,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J15_OrderStock_PushesBecomeOrderAndTradeEventsAndStockLogs()
+        public void OrderStock_PushesBecomeOrderAndTradeEventsAndStockLogs()
         {
             _gw.LogIn(LoginTypeEnum.WM);
 
@@ -155,7 +155,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J16_Cancel_OpenOrderOnlyOnce()
+        public void Cancel_OpenOrderOnlyOnce()
         {
             _gw.LogIn(LoginTypeEnum.WM);
             Assert.True(NORTAVELManager.OrderStock(Lots(("000002", "万科A", 2, TradeSideEnum.Sell, 17.00m, 200))).IsSuccess);
@@ -176,7 +176,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J16_CancelRejectedWithAPositiveCode_IsAFailure()
+        public void CancelRejectedWithAPositiveCode_IsAFailure()
         {
             var rsp = new Meltatec.CancelOrderRsp { OutParam = new Meltatec.OutFixedParam { Code = 302, Msg = "不能撤单" } };
 
@@ -186,7 +186,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J18_NewStockQuota_PerShareholderAccount_AndSubscriptionWithinIt()
+        public void NewStockQuota_PerShareholderAccount_AndSubscriptionWithinIt()
         {
             _gw.LogIn(LoginTypeEnum.WM);
 
@@ -201,7 +201,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J19_ReverseRepurchase_LendsCash()
+        public void ReverseRepurchase_LendsCash()
         {
             _gw.LogIn(LoginTypeEnum.WM);
             var before = NORTAVELManager.FundQuery();
@@ -217,7 +217,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J15_MatchPushWithPaddedCode_CountsUnitsOfTheTrimmedCode()
+        public void MatchPushWithPaddedCode_CountsUnitsOfTheTrimmedCode()
         {
             // a gateway that pads its strings: 10 lots of an SH repo are still 100 units
             var push = new Meltatec.StockMatchPush
@@ -236,7 +236,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J20_AfterHoursSaleAndEtfCreateRedeem_MoveCashAndHoldings()
+        public void AfterHoursSaleAndEtfCreateRedeem_MoveCashAndHoldings()
         {
             _gw.LogIn(LoginTypeEnum.WM);
             var cash = NORTAVELManager.FundQuery().LeavesValue;
@@ -257,7 +257,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J21_FundTransfer_MovesCashBetweenBankAndAccount_AndIsRecorded()
+        public void FundTransfer_MovesCashBetweenBankAndAccount_AndIsRecorded()
         {
             _gw.LogIn(LoginTypeEnum.WM);
             var bank = NORTAVELManager.BankFundQuery().LeavesValue;
@@ -279,7 +279,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J22_DroppedConnection_ReconnectsAndLogsInAgain()
+        public void DroppedConnection_ReconnectsAndLogsInAgain()
         {
             _gw.LogIn(LoginTypeEnum.WM);
             var server = _gw.Server(LoginTypeEnum.WM);

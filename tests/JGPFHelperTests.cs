@@ -7,7 +7,7 @@ using S = CSJGPFApi.JGPFStructDef;
 namespace BackEnd.Tests
 {
     /// <summary>
-    /// Jobs J1-J5: JGPFHelper against the platform-frame stand-in, which logs what it decoded.
+    /// JGPFHelper against the platform-frame stand-in, which logs what it decoded.
     /// </summary>
     [Collection("JGPF")]
     public class JGPFHelperTests : IDisposable
@@ -32,7 +32,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J1_InitAndUnInit()
+        public void InitAndUnInit()
         {
             Assert.Equal(0, JGPFHelper.JGPF_Init());
             Assert.Equal(0, JGPFHelper.JGPF_UnInit());
@@ -40,7 +40,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J2_TradeAndMarketServers_DirectAndProxy()
+        public void TradeAndMarketServers_DirectAndProxy()
         {
             var trade = new[]
             {
@@ -76,7 +76,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J3_FundAccountAndLogout()
+        public void FundAccountAndLogout()
         {
             var account = new S.STTradeAccountInfo
             {
@@ -97,7 +97,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J4_ThemeAndClientInfo()
+        public void ThemeAndClientInfo()
         {
             Assert.Equal(0, JGPFHelper.JGPF_SetTheme("dark"));
             Assert.Equal(0, JGPFHelper.JGPF_SetClientInfo("version=1.2;mac=00-11-22"));
@@ -110,7 +110,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J5_ModuleWindows()
+        public void ModuleWindows()
         {
             Assert.Equal(0, JGPFHelper.JGPF_ActiveModule(4660, S.JGMODULE.JGMODULE_ETFTRADE));
             Assert.Equal(0, JGPFHelper.JGPF_UpdateWndSize(S.JGMODULE.JGMODULE_ETFARB, 800, 600));

@@ -119,8 +119,6 @@ namespace BackEnd.Tests
             return Snapshot(notices).SelectMany(p => p).Any(p => p.Title.Contains(text));
         }
 
-        // ---- J27
-
         [Fact]
         public void Init_RegistersCallbacksOnce_OnErrorMarksMarketDisconnected_DisconnectedServerDropsMessages()
         {
@@ -148,8 +146,6 @@ namespace BackEnd.Tests
             SendText(0, 1, Push("7-1", new { strFundid = "F27", strContent = "kept" }));
             Assert.Equal(new[] { "kept" }, Snapshot(messages).Select(p => p.Content));
         }
-
-        // ---- J28
 
         [Fact]
         public void MarketData_EachKindIsConvertedWithItsDigitsAndPublished()
@@ -198,8 +194,6 @@ namespace BackEnd.Tests
             Assert.Equal(("SH", "上证指数", 3456.789m), Snapshot(indexes).Select(p => (p.Market, p.StockName, p.NLast)).Single());
             Assert.Equal(("10007001", 0.1234m, 0.124m), Snapshot(options).Select(p => (p.SecurityID, p.ClosePrice, p.SettlePrice)).Single());
         }
-
-        // ---- J29
 
         [Fact]
         public void TradePush_OrdersDealsAndCancels()
@@ -307,8 +301,6 @@ namespace BackEnd.Tests
             Assert.Equal((8, "待审批"), Snapshot(approvals).Select(p => (p.StrategyNo, p.Remark)).Single());
         }
 
-        // ---- J30
-
         [Fact]
         public void AlgorithmicPush_JsonAndKeyValueForms()
         {
@@ -327,8 +319,6 @@ namespace BackEnd.Tests
             Assert.Equal(("600000", "已撤"), Snapshot(procOrders).Select(p => (p.StockCode, p.Status)).Single());
             Assert.Equal((35, "调用下单"), Snapshot(procRecords).Select(p => (p.StrategyNo, p.Content)).Single());
         }
-
-        // ---- J31
 
         [Fact]
         public void CacheTimer_FlushesBatchesAsEventsAndNotices_MatchesOrdersWithDeals()
@@ -367,8 +357,6 @@ namespace BackEnd.Tests
             }
         }
 
-        // ---- J32
-
         [Fact]
         public void FuturesMessage_HeadAndBodyAreReadWithoutError()
         {
@@ -389,8 +377,6 @@ namespace BackEnd.Tests
             Assert.Equal(before, log());  // nothing logged: the body pointer is right on 64-bit
         }
 
-        // ---- J33
-
         [Fact]
         public void OptionMessage_Market10_JoinsTheOptionBatchesOrRaisesANotice()
         {
@@ -404,8 +390,6 @@ namespace BackEnd.Tests
             OptionOrder order = Snapshot(batches).Where(p => p.FundID == "F33").SelectMany(p => p.List).Single();
             Assert.Equal(("10007002", "50ETF沽12月2900", 2), (order.OptionCode, order.OptionName, order.TradeNo));
         }
-
-        // ---- J34
 
         [Fact]
         public void DebugMode_CopiesTextMessagesToTheDebugView()

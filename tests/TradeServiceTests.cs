@@ -6,7 +6,7 @@ using Xunit;
 namespace BackEnd.Tests
 {
     /// <summary>
-    /// Jobs J7-J9: TradeService over the trade SDK stand-in.
+    /// TradeService over the trade SDK stand-in.
     /// </summary>
     public class TradeServiceTests
     {
@@ -19,7 +19,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J7_ConnectGatewayAndServer_ThenDisconnect()
+        public void ConnectGatewayAndServer_ThenDisconnect()
         {
             var error = new StringBuilder(256);
             Assert.Equal(0, TradeService.ConnectGateway(error, 256, "127.0.0.1", 9000, "task", "key"));
@@ -32,7 +32,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J8_LoginAndLoginByToken()
+        public void LoginAndLoginByToken()
         {
             IntPtr handle = Connect();
             var reply = new StringBuilder(512);
@@ -47,7 +47,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J9_TradeRequests_AndFailureCodes()
+        public void TradeRequests_AndFailureCodes()
         {
             IntPtr handle = Connect();
             var reply = new StringBuilder(512);
