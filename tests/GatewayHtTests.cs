@@ -221,7 +221,7 @@ namespace BackEnd.Tests
 
             var fundIn = NORTAVELManager.DoFundTransfer(1000m, 1, 0);
             var fundOut = NORTAVELManager.DoFundTransfer(400m, 2, 0);
-            var tooMuch = NORTAVELManager.DoFundTransfer(cash + 1m, 2, 0);
+            var tooMuch = NORTAVELManager.DoFundTransfer(cash + 601m, 2, 0);
 
             Assert.True(fundIn.IsSuccess, fundIn.Error);
             Assert.True(fundOut.IsSuccess, fundOut.Error);
