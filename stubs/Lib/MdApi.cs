@@ -1,5 +1,5 @@
 // Stand-in for the market-data SDK (MdApi) and its history server, which cannot be had. Written
-// from its callers (003 NORTAVELHelper.GetStockHistoryFromServer, 004 SipMessager): the "server" is
+// from its callers (NORTAVELHelper.GetStockHistoryFromServer, SipMessager): the "server" is
 // a folder of CSV files (setting HistoryDataDir, relative to the program folder), one file per
 // security and restore type named <market>.<code>_<restore type number>.csv, with lines
 // date,open,high,low,close,preclose,volume,amount (date yyyy-MM-dd; a first line that does not

@@ -1,5 +1,5 @@
 // Stand-in for the trade gateway client SDK (NortavelClient, NortavelMsg), which cannot be had.
-// Written from its callers (003 NORTAVELApi, NORTAVELHelper, EvdeRo): a TCP connection that carries
+// Written from its callers (NORTAVELApi, NORTAVELHelper, EvdeRo): a TCP connection that carries
 // one frame per message, a receive thread that hands each frame to OnMsg, and, when the connection
 // drops while not stopped, a reconnect loop that calls OnReconnect once the link is back.
 // Frame layout (little-endian): int32 msgType, int32 fid, uint32 seqNo, int32 cid byte count,

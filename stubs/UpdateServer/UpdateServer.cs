@@ -1,5 +1,5 @@
-// Stand-in for the update server that serves the exchanges' new-stock files over HTTP (003
-// NORTAVELHelper.DownloadNewStockFile), which cannot be had. Written from its caller: the client
+// Stand-in for the update server that serves the exchanges' new-stock files over HTTP
+// (NORTAVELHelper.DownloadNewStockFile), which cannot be had. Written from its caller: the client
 // uses the server's URL both as the HTTP proxy and as the file URL, so a request line may carry the
 // absolute URI (proxy form, "GET http://host:port/newstock/x HTTP/1.1") or only the path. Either
 // way the path is looked up in the served folder (e.g. /newstock/fjy20240105.txt is
