@@ -106,8 +106,8 @@ namespace Quant.Services {
                     } else if (nServiceId == 3) {
                         CThostFtdcMessageHead messageHead = (CThostFtdcMessageHead)Marshal.PtrToStructure(pData, typeof(CThostFtdcMessageHead));
                         // The body starts right after the header struct.
-                        IntPtr headPtr = pData + Marshal.SizeOf(messageHead);
-                        ProcessFuturesMessage(messageHead, headPtr);
+                        IntPtr bodyPtr = pData + Marshal.SizeOf(messageHead);
+                        ProcessFuturesMessage(messageHead, bodyPtr);
                     }
                 } else if (nMarketId == 1 || nMarketId == 2) {
                     #region 沪深行情
