@@ -69,8 +69,7 @@ namespace UpdateServerStandIn
             {
                 var reader = new StreamReader(stream, Encoding.ASCII, false, 1024, true);
                 string requestLine = reader.ReadLine();
-                string line;
-                while (!string.IsNullOrEmpty(line = reader.ReadLine()))
+                while (!string.IsNullOrEmpty(reader.ReadLine()))
                 {
                     // headers are not needed
                 }
