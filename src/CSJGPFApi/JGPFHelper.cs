@@ -18,8 +18,8 @@ namespace CSJGPFApi
             // The buffer holds nTradeInfo structs packed end to end; nTradeInfo must not exceed
             // the array length, or indexing throws before the native call. Zero gives an empty
             // buffer and a count of zero.
-            IntPtr obj = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(JGPFStructDef.STJGTradeServerInfo)) * nTradeInfo);
-            IntPtr ptr = obj;
+            IntPtr buffer = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(JGPFStructDef.STJGTradeServerInfo)) * nTradeInfo);
+            IntPtr ptr = buffer;
             for (int i = 0; i < nTradeInfo; ++i)
             {
                 // fDeleteOld is true, so StructureToPtr frees what it takes to be old content at
@@ -29,35 +29,35 @@ namespace CSJGPFApi
             }
             // The same call sends either direct servers or proxies; only the type code changes, so
             // the struct layout must be the one the library expects for both.
-            int nRet = JGPFImport.JG_PF_SetCfg((int)(bProxy ? JGPFStructDef.JGCFG_TYPE.JGCFGTYPE_TDPROXY : JGPFStructDef.JGCFG_TYPE.JGCFGTYPE_TDSERVER), obj, nTradeInfo, 0, 0);
+            int nRet = JGPFImport.JG_PF_SetCfg((int)(bProxy ? JGPFStructDef.JGCFG_TYPE.JGCFGTYPE_TDPROXY : JGPFStructDef.JGCFG_TYPE.JGCFGTYPE_TDSERVER), buffer, nTradeInfo, 0, 0);
             // The buffer is freed right after the call, so the library must copy the settings
             // before it returns.
-            Marshal.FreeCoTaskMem(obj);
+            Marshal.FreeCoTaskMem(buffer);
             return nRet;
         }
         public static int JGPF_SetMDSerCfg(JGPFStructDef.STJGMarketServerInfo[] marketSerInfo, int nMarketInfo, Boolean bProxy = false)
         {
             // Packed array of market server structs; each one takes 128+4+128+20+4+4 = 288 bytes,
             // so three servers need 864 bytes.
-            IntPtr obj = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(JGPFStructDef.STJGMarketServerInfo)) * nMarketInfo);
-            IntPtr ptr = obj;
+            IntPtr buffer = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(JGPFStructDef.STJGMarketServerInfo)) * nMarketInfo);
+            IntPtr ptr = buffer;
             for (int i = 0; i < nMarketInfo; ++i)
             {
                 Marshal.StructureToPtr(marketSerInfo[i], ptr, true);
                 ptr += Marshal.SizeOf(marketSerInfo[i]);
             }
-            int nRet = JGPFImport.JG_PF_SetCfg((int)(bProxy ? JGPFStructDef.JGCFG_TYPE.JGCFGTYPE_MDPROXY : JGPFStructDef.JGCFG_TYPE.JGCFGTYPE_MDSERVER), obj, nMarketInfo, 0, 0);
-            Marshal.FreeCoTaskMem(obj);
+            int nRet = JGPFImport.JG_PF_SetCfg((int)(bProxy ? JGPFStructDef.JGCFG_TYPE.JGCFGTYPE_MDPROXY : JGPFStructDef.JGCFG_TYPE.JGCFGTYPE_MDSERVER), buffer, nMarketInfo, 0, 0);
+            Marshal.FreeCoTaskMem(buffer);
             return nRet;
         }
         public static int JGPF_SetTDAccountCfg(JGPFStructDef.STTradeAccountInfo accountInfo)
         {
             // One account struct is sent with a count of 1; the buffer is released as soon as the
             // call returns.
-            IntPtr obj = Marshal.AllocCoTaskMem(Marshal.SizeOf(accountInfo));
-            Marshal.StructureToPtr(accountInfo, obj, false);
-            int nRet = JGPFImport.JG_PF_SetCfg((int)JGPFStructDef.JGCFG_TYPE.JGCFGTYPE_FUNDACCOUNT, obj, 1, 0, 0);
-            Marshal.FreeCoTaskMem(obj);
+            IntPtr buffer = Marshal.AllocCoTaskMem(Marshal.SizeOf(accountInfo));
+            Marshal.StructureToPtr(accountInfo, buffer, false);
+            int nRet = JGPFImport.JG_PF_SetCfg((int)JGPFStructDef.JGCFG_TYPE.JGCFGTYPE_FUNDACCOUNT, buffer, 1, 0, 0);
+            Marshal.FreeCoTaskMem(buffer);
             return nRet;
         }
         public static int JGPF_SetTheme(string theme)
@@ -78,9 +78,9 @@ namespace CSJGPFApi
         {
             // The string is converted to ANSI, so characters outside the system code page are
             // replaced before the library sees them.
-            IntPtr obj = Marshal.StringToHGlobalAnsi(strClientInfo);
-            int nRet = JGPFImport.JG_PF_SetCfg((int)JGPFStructDef.JGCFG_TYPE.JGCFGTYPE_CLIENTINFO, obj, 0, 0, 0);
-            Marshal.FreeHGlobal(obj);
+            IntPtr buffer = Marshal.StringToHGlobalAnsi(strClientInfo);
+            int nRet = JGPFImport.JG_PF_SetCfg((int)JGPFStructDef.JGCFG_TYPE.JGCFGTYPE_CLIENTINFO, buffer, 0, 0, 0);
+            Marshal.FreeHGlobal(buffer);
             return nRet;
         }
         public static int JGPF_CloseModuleWnd(JGPFStructDef.JGMODULE eModule)
@@ -99,11 +99,11 @@ namespace CSJGPFApi
         }
         public static int JGPF_TDAccountLogout(JGPFStructDef.STTradeAccountInfo accountInfo)
         {
-            IntPtr obj = Marshal.AllocCoTaskMem(Marshal.SizeOf(accountInfo));
-            Marshal.StructureToPtr(accountInfo, obj, false);
+            IntPtr buffer = Marshal.AllocCoTaskMem(Marshal.SizeOf(accountInfo));
+            Marshal.StructureToPtr(accountInfo, buffer, false);
             // Logout reuses the account struct layout used for fund account settings.
-            int nRet = JGPFImport.JG_PF_SetCfg((int)JGPFStructDef.JGCFG_TYPE.JGCFGTYPE_LOGOUT, obj, 1, 0, 0);
-            Marshal.FreeCoTaskMem(obj);
+            int nRet = JGPFImport.JG_PF_SetCfg((int)JGPFStructDef.JGCFG_TYPE.JGCFGTYPE_LOGOUT, buffer, 1, 0, 0);
+            Marshal.FreeCoTaskMem(buffer);
             return nRet;
         }
     }
