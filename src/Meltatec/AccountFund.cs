@@ -5,8 +5,6 @@ namespace Meltatec
     using global::System.Collections.Generic;
     using global::System.ComponentModel;
     using global::System.Runtime.CompilerServices;
-    using stdnet = global::System.Net;
-    using stdsys = global::System;
     using global::ProtoBuf;
     
     /// <summary>
