@@ -90,8 +90,8 @@ namespace Quant.EvdeRo
                             var loginResult = NORTAVELManager.Login(account.Account, account.EncodedSecret, account.OrgID, account.BranchID, timeout);
                             if (loginResult.IsSuccess)
                             {
-                                var cache = (LoginParameter)loginResult.Result;
-                                account.CustID = cache.CustID;
+                                var loginReply = (LoginParameter)loginResult.Result;
+                                account.CustID = loginReply.CustID;
                                 // The fund ID is set equal to the login account.
                                 // AccountManager.GetAccount(fundID) lookups elsewhere rely on the
                                 // account being registered below with this value.
@@ -102,7 +102,7 @@ namespace Quant.EvdeRo
                                     // so they are fetched with a second blocking request. That
                                     // request has its own fixed 5 second wait, separate from the
                                     // timeout parameter.
-                                    var response = QueryMarketAccounts(account.Account, cache.CustID, account.Secret, account.OrgID, account.BranchID);
+                                    var response = QueryMarketAccounts(account.Account, loginReply.CustID, account.Secret, account.OrgID, account.BranchID);
                                     if (response.IsSuccess && response.Result != null)
                                     {
                                         account.MarketAccounts = response.Result;
@@ -128,11 +128,11 @@ namespace Quant.EvdeRo
                                     // Only the first account in the login reply is used. If the
                                     // reply holds no accounts, the market accounts and defaults
                                     // keep whatever values the caller passed in.
-                                    if (cache.Accounts.Count > 0)
+                                    if (loginReply.Accounts.Count > 0)
                                     {
-                                        account.MarketAccounts = cache.Accounts[0].MarketAccounts;
-                                        account.DefaultSHAccount = cache.Accounts[0].DefaultSHAccount;
-                                        account.DefaultSZAccount = cache.Accounts[0].DefaultSZAccount;
+                                        account.MarketAccounts = loginReply.Accounts[0].MarketAccounts;
+                                        account.DefaultSHAccount = loginReply.Accounts[0].DefaultSHAccount;
+                                        account.DefaultSZAccount = loginReply.Accounts[0].DefaultSZAccount;
                                     }
                                 }
 
