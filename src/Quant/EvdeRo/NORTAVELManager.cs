@@ -1366,7 +1366,7 @@ namespace Quant.EvdeRo
         /// Moves funds between the bank and the brokerage account. The direction and currency are
         /// passed through as integer codes and their meaning is set by the server.
         /// </summary>
-        public static DataResult DoFundTransfer(decimal amount, int trandferType, int currency, string fundID = "", int timeout = 10)
+        public static DataResult DoFundTransfer(decimal amount, int transferType, int currency, string fundID = "", int timeout = 10)
         {
             var result = new DataResult();
             try
@@ -1386,7 +1386,7 @@ namespace Quant.EvdeRo
                 }
 
                 var message = new FundMessage(account);
-                message.FundTransferType = trandferType;
+                message.FundTransferType = transferType;
                 message.FundAmount = amount;
                 message.Currency = currency;
                 var orderTcs = new TaskCompletionSource<DataResult>();
