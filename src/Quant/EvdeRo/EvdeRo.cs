@@ -583,8 +583,8 @@ namespace Quant.EvdeRo
                 // called back.
                 if (_dataCallbackDict.ContainsKey(requestID))
                 {
-                    object callback1;
-                    _dataCallbackDict.TryRemove(requestID, out callback1);
+                    object replacedCallback;
+                    _dataCallbackDict.TryRemove(requestID, out replacedCallback);
                 }
                 _dataCallbackDict.TryAdd(requestID, callback);
             }
@@ -702,13 +702,13 @@ namespace Quant.EvdeRo
         /// </summary>
         private static void PublishNotes(string str)
         {
-            List<Notice> Notices = new List<Notice>();
+            List<Notice> notices = new List<Notice>();
             Notice notice = new Notice();
             notice.CreatedOn = DateTime.Now;
             // The title is prefixed with the local time as [HH:mm:ss].
             notice.Title = string.Format("[{0}]{1}", notice.CreatedOn.ToString("HH:mm:ss"), str);
-            Notices.Add(notice);
-            ServiceProvider.GetEvent<NoticesAddedEvent>().Publish(Notices);
+            notices.Add(notice);
+            ServiceProvider.GetEvent<NoticesAddedEvent>().Publish(notices);
         }
         #endregion
 
