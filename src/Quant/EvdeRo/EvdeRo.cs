@@ -31,7 +31,7 @@ namespace Quant.EvdeRo
         private static object _lockObj = new object();
 
         /// <summary>
-        /// IDs start at 11, because GetRequstID increments before it returns. An int wraps after
+        /// IDs start at 11, because GetRequestID increments before it returns. An int wraps after
         /// int.MaxValue requests.
         /// </summary>
         private static int _requestID = 10;
@@ -254,7 +254,7 @@ namespace Quant.EvdeRo
         /// <summary>
         /// 委托申购
         /// </summary>
-        public static void SubsribeNewStock(BatchOrderStockMessage msg, DataCallback callback)
+        public static void SubscribeNewStock(BatchOrderStockMessage msg, DataCallback callback)
         {
             var requestID = AddCallback(callback);
             msg.RequestID = requestID;
@@ -556,7 +556,7 @@ namespace Quant.EvdeRo
         /// <summary>
         /// 获取请求ID
         /// </summary>
-        public static int GetRequstID()
+        public static int GetRequestID()
         {
             lock (_lockObj)
             {
@@ -573,7 +573,7 @@ namespace Quant.EvdeRo
             // A requestID of 0 means "allocate a new one". A nonzero ID is reused as given.
             if (requestID == 0)
             {
-                requestID = GetRequstID();
+                requestID = GetRequestID();
             }
             // A null callback still gets an ID but nothing is stored, so the reply for it is
             // silently dropped.

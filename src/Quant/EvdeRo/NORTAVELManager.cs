@@ -954,7 +954,7 @@ namespace Quant.EvdeRo
                 });
 
                 // 下委托到交易服务器
-                EvdeRo.SubsribeNewStock(message, callback);
+                EvdeRo.SubscribeNewStock(message, callback);
                 if (!orderTcs.Task.Wait(timeout * 1000))
                 {
                     result.Error = "委托响应超时";
