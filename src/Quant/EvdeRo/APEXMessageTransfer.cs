@@ -197,8 +197,8 @@ namespace Quant.EvdeRo
                 position.CostPrice = item.HoldCost / 10000.0M;
                 // MarketName is set here again from the market id, so it overwrites the name taken
                 // from the stock dictionary above.
-                string marketID = StockDictionary.GetMarketByID(position.MarketID.ToString());
-                position.MarketName = StockDictionary.GetMarketName(marketID);
+                string market = StockDictionary.GetMarketByID(position.MarketID.ToString());
+                position.MarketName = StockDictionary.GetMarketName(market);
                 msg.Items.Add(position);
             }
             return msg;
@@ -263,14 +263,14 @@ namespace Quant.EvdeRo
         public override NortavelMsg TransferQueryOrderMessage(BaseNortavelMessage msg)
         {
             var message = (Quant.Common.Models.OrderQueryMessage)msg;
-            var assetRequest = new Meltatec.QueryInstanceOrderListReq()
+            var request = new Meltatec.QueryInstanceOrderListReq()
             {
                 InParam = NORTAVELHelper.GetInFixedParam(msg),
                 PageNum = message.PageNum,
                 PageSize = message.PageSize
             };
 
-            return NORTAVELHelper.GetMessage(830040, assetRequest);
+            return NORTAVELHelper.GetMessage(830040, request);
         }
         public override QuantMsg.BaseNortavelMessage TransferQueryOrderResponse(object obj)
         {
@@ -290,79 +290,79 @@ namespace Quant.EvdeRo
                 return msg;
             }            
             msg.Code = 0;
-            var positionOrders = new List<StockOrderItem>();
+            var orders = new List<StockOrderItem>();
             foreach (var item in response.Items)
             {
-                var position = new Quant.Common.Models.StockOrderItem();
-                position.AccountID = item.Secuid;
-                position.FundID = response.OutParam.LoginAccountId;
-                position.ID = item.OrderId;
-                position.StockCode = item.ProductId;
-                position.MarketID = (int)item.Market;
-                var stockInfo = Quant.Services.StockDictionary.GetStockByCode(position.StockCode, position.MarketID.ToString());
+                var order = new Quant.Common.Models.StockOrderItem();
+                order.AccountID = item.Secuid;
+                order.FundID = response.OutParam.LoginAccountId;
+                order.ID = item.OrderId;
+                order.StockCode = item.ProductId;
+                order.MarketID = (int)item.Market;
+                var stockInfo = Quant.Services.StockDictionary.GetStockByCode(order.StockCode, order.MarketID.ToString());
                 if (stockInfo != null)
                 {
-                    position.Market = stockInfo.Market;
-                    position.StockName = stockInfo.StockName;
-                    position.SelectedStock = stockInfo;
+                    order.Market = stockInfo.Market;
+                    order.StockName = stockInfo.StockName;
+                    order.SelectedStock = stockInfo;
                 }
-                position.TradeSide = NORTAVELHelper.GetTradeSide(item.Side);
-                position.TradeSideText = NORTAVELHelper.GetTradeSideText(item.Side, item.CancelFlag);
+                order.TradeSide = NORTAVELHelper.GetTradeSide(item.Side);
+                order.TradeSideText = NORTAVELHelper.GetTradeSideText(item.Side, item.CancelFlag);
                 //普通委托状态映射
-                position.OrderStatus = NORTAVELHelper.TransferOrderStatus(item.Status);
+                order.OrderStatus = NORTAVELHelper.TransferOrderStatus(item.Status);
                 // The price is scaled by 10000, the same as in the position reply.
-                position.OrderPrice = item.Price / 10000.0M;
-                position.OrderQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(position.StockCode, (int)item.Market, (int)item.Volume);
+                order.OrderPrice = item.Price / 10000.0M;
+                order.OrderQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(order.StockCode, (int)item.Market, (int)item.Volume);
                 //成交均价
-                position.ExecPrice = item.AvgFilledPrice / 10000.0M;
+                order.ExecPrice = item.AvgFilledPrice / 10000.0M;
                 //成交数量
-                position.CumQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(position.StockCode, (int)item.Market, (int)item.FilledVolume);
+                order.CumQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(order.StockCode, (int)item.Market, (int)item.FilledVolume);
                 // A cancel flag of T overrides the mapped gateway status. PartCancel or PartFill
                 // becomes PartCancelComplate and every other status becomes Cancel, so a cancelled
                 // row never shows as still working. MatchQuantity then holds the cancelled volume
                 // instead of the filled volume.
                 if (item.CancelFlag == Meltatec.CancelFlag.kCancelFlagF)//撤单标志 T-是， F-否
                 {
-                    position.MatchQuantity = item.FilledVolume; //成交数量
-                    position.CancelFlag = false;
+                    order.MatchQuantity = item.FilledVolume; //成交数量
+                    order.CancelFlag = false;
                 }
                 else
                 {
                     // For cancelled orders MatchQuantity carries the cancelled volume, not the
                     // filled volume. CumQuantity still carries the filled volume.
-                    position.MatchQuantity = item.CancelVolume;
-                    position.CancelFlag = true;
+                    order.MatchQuantity = item.CancelVolume;
+                    order.CancelFlag = true;
                     //部成或部撤
-                    if (position.OrderStatus == OrderStatus.PartCancel ||
-                        position.OrderStatus == OrderStatus.PartFill)
+                    if (order.OrderStatus == OrderStatus.PartCancel ||
+                        order.OrderStatus == OrderStatus.PartFill)
                     {
-                        position.OrderStatus = OrderStatus.PartCancelComplate;
+                        order.OrderStatus = OrderStatus.PartCancelComplate;
                     }
                     else
                     {
-                        position.OrderStatus = OrderStatus.Cancel;
+                        order.OrderStatus = OrderStatus.Cancel;
                     }
                 }
                 //撤销的申报数量（submitQty-curQty）需要换算到优矿股票单位
-                position.MatchQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(position.StockCode, (int)item.Market, (int)position.MatchQuantity);
-                position.RejectReason = item.Msg;
-                position.RejectReasonCode = item.Code.ToString();
+                order.MatchQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(order.StockCode, (int)item.Market, (int)order.MatchQuantity);
+                order.RejectReason = item.Msg;
+                order.RejectReasonCode = item.Code.ToString();
 
                 // The code is compared as text, so only an exact "0" counts as no rejection. Any
                 // other code copies the gateway message into Remark.
-                if (position.RejectReasonCode != "0")
+                if (order.RejectReasonCode != "0")
                 {
-                    position.Remark = position.RejectReason;
+                    order.Remark = order.RejectReason;
                 }
-                position.TransactTime = DateTimeUtils.GetDateTime(item.CreateTime);
-                position.FrozenTradeValue = (decimal)item.Reserve1;
-                position.FrozenFee = (decimal)item.Reserve2;
-                positionOrders.Add(position);     
+                order.TransactTime = DateTimeUtils.GetDateTime(item.CreateTime);
+                order.FrozenTradeValue = (decimal)item.Reserve1;
+                order.FrozenFee = (decimal)item.Reserve2;
+                orders.Add(order);     
             }
             // Rows are sorted newest first by creation time, replacing the gateway's order within
             // the page.
-            positionOrders = positionOrders.OrderByDescending(p => p.TransactTime).ToList();
-            msg.Items = new ObservableCollection<StockOrderItem>(positionOrders);            
+            orders = orders.OrderByDescending(p => p.TransactTime).ToList();
+            msg.Items = new ObservableCollection<StockOrderItem>(orders);            
             return msg;
         }
         #endregion
@@ -371,13 +371,13 @@ namespace Quant.EvdeRo
         public override NortavelMsg TransferQueryTradeMessage(BaseNortavelMessage msg)
         {
             var message = (Quant.Common.Models.TradeQueryMessage)msg;
-            var assetRequest = new Meltatec.QueryInstanceTradeListReq()
+            var request = new Meltatec.QueryInstanceTradeListReq()
             {
                 InParam = NORTAVELHelper.GetInFixedParam(msg),
                 PageNum = message.PageNum,
                 PageSize = message.PageSize
             };
-            return NORTAVELHelper.GetMessage(830042, assetRequest);
+            return NORTAVELHelper.GetMessage(830042, request);
         }
         public override QuantMsg.BaseNortavelMessage TransferQueryTradeResponse(object obj)
         {
@@ -475,37 +475,37 @@ namespace Quant.EvdeRo
 
         public override QuantMsg.BaseNortavelMessage TransferOrderStatusResponse(object obj)
         {
-            QuantMsg.OrderStatusParameter position = new QuantMsg.OrderStatusParameter();
+            QuantMsg.OrderStatusParameter msg = new QuantMsg.OrderStatusParameter();
             if (obj == null)
             {
-                position.Code = -1;
-                position.Msg = "网关服务异常";
-                return position;
+                msg.Code = -1;
+                msg.Msg = "网关服务异常";
+                return msg;
             }
             var response = (Meltatec.OMSOrderMsg)obj;
             // A status push has no outer result block, so any non-null object is reported as
             // success.
-            position.Code = 0;
-            position.OrderNo = response.OrderId;
-            position.StockCode = response.ProductId;
-            position.MarketID = (int)response.Market;
-            var stockInfo = Quant.Services.StockDictionary.GetStockByCode(position.StockCode, position.MarketID.ToString());
+            msg.Code = 0;
+            msg.OrderNo = response.OrderId;
+            msg.StockCode = response.ProductId;
+            msg.MarketID = (int)response.Market;
+            var stockInfo = Quant.Services.StockDictionary.GetStockByCode(msg.StockCode, msg.MarketID.ToString());
             if (stockInfo != null)
             {
-                position.Market = stockInfo.Market;
-                position.StockName = stockInfo.StockName;
+                msg.Market = stockInfo.Market;
+                msg.StockName = stockInfo.StockName;
             }
-            position.OrderStatus = NORTAVELHelper.TransferOrderStatus((int)response.Status);
-            position.Price = response.Price / 10000.0M;
-            position.OrderQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(position.StockCode, (int)response.Market, (int)response.Volume);
-            position.AccountID = response.Secuid;
+            msg.OrderStatus = NORTAVELHelper.TransferOrderStatus((int)response.Status);
+            msg.Price = response.Price / 10000.0M;
+            msg.OrderQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(msg.StockCode, (int)response.Market, (int)response.Volume);
+            msg.AccountID = response.Secuid;
             // Only flag T counts as cancelled; every other value maps to false.
-            position.CancelFlag = response.CancelFlag == Meltatec.CancelFlag.kCancelFlagT;
-            position.TradeSide = Quant.EvdeRo.NORTAVELHelper.GetTradeSide((int)response.Side);
-            position.TradeSideText = Quant.EvdeRo.NORTAVELHelper.GetTradeSideText((int)response.Side, response.CancelFlag);
-            position.CumQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(position.StockCode, (int)response.Market, (int)response.FilledVolume);
-            position.TransactTime = DateTimeUtils.GetDateTime(response.OrderTime);
-            return position;
+            msg.CancelFlag = response.CancelFlag == Meltatec.CancelFlag.kCancelFlagT;
+            msg.TradeSide = Quant.EvdeRo.NORTAVELHelper.GetTradeSide((int)response.Side);
+            msg.TradeSideText = Quant.EvdeRo.NORTAVELHelper.GetTradeSideText((int)response.Side, response.CancelFlag);
+            msg.CumQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(msg.StockCode, (int)response.Market, (int)response.FilledVolume);
+            msg.TransactTime = DateTimeUtils.GetDateTime(response.OrderTime);
+            return msg;
         }
 
         public override NortavelMsg TransferDoTradeMessage(BatchOrderStockMessage message)
@@ -517,7 +517,7 @@ namespace Quant.EvdeRo
             foreach (var item in message.List)
             {
                 //报价类型和数量单位换算
-                var position = new Meltatec.OrderDetail()
+                var order = new Meltatec.OrderDetail()
                 {
                     ProductId = item.StockCode,
                     Market = Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELMarket(item.MarketID),
@@ -526,7 +526,7 @@ namespace Quant.EvdeRo
                     Price = (int)(item.Price * 10000),
                     Qty = (int)Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELUnit(item.StockCode, item.MarketID, item.OrderQuantity)
                 };
-                batchOrder.Orders.Add(position);
+                batchOrder.Orders.Add(order);
             }
             return Quant.EvdeRo.NORTAVELHelper.GetMessage(830068, batchOrder);
         }
@@ -684,22 +684,22 @@ namespace Quant.EvdeRo
         /// <returns></returns>
         public override QuantMsg.BaseNortavelMessage TransferFundCutInAndOutResponse(object obj)
         {
-            QuantMsg.FundParameter position = new QuantMsg.FundParameter();            
+            QuantMsg.FundParameter msg = new QuantMsg.FundParameter();            
             if (obj == null)
             {
-                position.Code = -1;
-                position.Msg = "网关服务异常";
-                return position;
+                msg.Code = -1;
+                msg.Msg = "网关服务异常";
+                return msg;
             }
             var response = (Meltatec.FundInAndOutRsp)obj;
-            position.Msg = response.OutParam.Msg;
+            msg.Msg = response.OutParam.Msg;
             if (response.OutParam.Code != 0)
             {
-                position.Code = -1;
-                return position;
+                msg.Code = -1;
+                return msg;
             }
-            position.Code = 0;
-            return position;
+            msg.Code = 0;
+            return msg;
         }
         #endregion
 
