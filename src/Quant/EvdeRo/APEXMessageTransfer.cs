@@ -312,11 +312,11 @@ namespace Quant.EvdeRo
                 order.OrderStatus = NORTAVELHelper.TransferOrderStatus(item.Status);
                 // The price is scaled by 10000, the same as in the position reply.
                 order.OrderPrice = item.Price / 10000.0M;
-                order.OrderQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(order.StockCode, (int)item.Market, (int)item.Volume);
+                order.OrderQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(order.StockCode, (int)item.Market, item.Volume);
                 //成交均价
                 order.ExecPrice = item.AvgFilledPrice / 10000.0M;
                 //成交数量
-                order.CumQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(order.StockCode, (int)item.Market, (int)item.FilledVolume);
+                order.CumQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(order.StockCode, (int)item.Market, item.FilledVolume);
                 // A cancel flag of T overrides the mapped gateway status. PartCancel or PartFill
                 // becomes PartCancelComplate and every other status becomes Cancel, so a cancelled
                 // row never shows as still working. MatchQuantity then holds the cancelled volume
@@ -344,7 +344,7 @@ namespace Quant.EvdeRo
                     }
                 }
                 //撤销的申报数量（submitQty-curQty）需要换算到优矿股票单位
-                order.MatchQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(order.StockCode, (int)item.Market, (int)order.MatchQuantity);
+                order.MatchQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(order.StockCode, (int)item.Market, order.MatchQuantity);
                 order.RejectReason = item.Msg;
                 order.RejectReasonCode = item.Code.ToString();
 
@@ -355,8 +355,8 @@ namespace Quant.EvdeRo
                     order.Remark = order.RejectReason;
                 }
                 order.TransactTime = DateTimeUtils.GetDateTime(item.CreateTime);
-                order.FrozenTradeValue = (decimal)item.Reserve1;
-                order.FrozenFee = (decimal)item.Reserve2;
+                order.FrozenTradeValue = item.Reserve1;
+                order.FrozenFee = item.Reserve2;
                 orders.Add(order);     
             }
             // Rows are sorted newest first by creation time, replacing the gateway's order within
@@ -423,7 +423,7 @@ namespace Quant.EvdeRo
                 stockTradeItem.LastPrice = item.MatchPrice / 10000.0M;
                 // The absolute value is taken because the gateway's MatchVolume can carry a sign.
                 // Side information comes from Side, not from the sign.
-                stockTradeItem.LastQuantity = (decimal)Quant.EvdeRo.NORTAVELHelper.TranslateToSYVALIAUnit(stockTradeItem.StockCode, (int)item.Market, Math.Abs(item.MatchVolume));
+                stockTradeItem.LastQuantity = Quant.EvdeRo.NORTAVELHelper.TranslateToSYVALIAUnit(stockTradeItem.StockCode, (int)item.Market, Math.Abs(item.MatchVolume));
                 //成交金额
                 stockTradeItem.TradeValue = item.FilledTurnover / 10000.0M;
                 stockTradeItem.TransactTime = DateTimeUtils.GetDateTime(item.TransactTime);
@@ -497,13 +497,13 @@ namespace Quant.EvdeRo
             }
             msg.OrderStatus = NORTAVELHelper.TransferOrderStatus((int)response.Status);
             msg.Price = response.Price / 10000.0M;
-            msg.OrderQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(msg.StockCode, (int)response.Market, (int)response.Volume);
+            msg.OrderQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(msg.StockCode, (int)response.Market, response.Volume);
             msg.AccountID = response.Secuid;
             // Only flag T counts as cancelled; every other value maps to false.
             msg.CancelFlag = response.CancelFlag == Meltatec.CancelFlag.kCancelFlagT;
             msg.TradeSide = Quant.EvdeRo.NORTAVELHelper.GetTradeSide((int)response.Side);
             msg.TradeSideText = Quant.EvdeRo.NORTAVELHelper.GetTradeSideText((int)response.Side, response.CancelFlag);
-            msg.CumQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(msg.StockCode, (int)response.Market, (int)response.FilledVolume);
+            msg.CumQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(msg.StockCode, (int)response.Market, response.FilledVolume);
             msg.TransactTime = DateTimeUtils.GetDateTime(response.OrderTime);
             return msg;
         }
@@ -524,7 +524,7 @@ namespace Quant.EvdeRo
                     OrderSide = Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELOrderSide(item.TradeSide),
                     OrderType = Meltatec.OrderType.kOrderTypeLMT,
                     Price = (int)(item.Price * 10000),
-                    Qty = (int)Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELUnit(item.StockCode, item.MarketID, item.OrderQuantity)
+                    Qty = Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELUnit(item.StockCode, item.MarketID, item.OrderQuantity)
                 };
                 batchOrder.Orders.Add(order);
             }
@@ -636,13 +636,13 @@ namespace Quant.EvdeRo
             msg.MatchType = NORTAVELHelper.ToSystemMatchType(response.Matchtype);
             msg.MatchTypeText = NORTAVELHelper.ToSystemMatchTypeText(msg.MatchType);
             msg.OrderPrice = response.Orderprice / 10000.0M;
-            msg.OrderQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(response.Stkcode, (int)response.Market, (int)response.Orderqty);
+            msg.OrderQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(response.Stkcode, (int)response.Market, response.Orderqty);
             msg.TradeSide = Quant.EvdeRo.NORTAVELHelper.GetTradeSide((int)response.Side);
             // A fill push is never a cancellation, so the side text is built with flag F.
             msg.TradeSideText = Quant.EvdeRo.NORTAVELHelper.GetTradeSideText((int)response.Side, Meltatec.CancelFlag.kCancelFlagF);
             msg.ExecID = response.Matchcode;
             msg.LastPrice = response.Matchprice / 10000.0M;
-            msg.LastQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(response.Stkcode, (int)response.Market, (int)response.Matchqty);
+            msg.LastQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(response.Stkcode, (int)response.Market, response.Matchqty);
             //成交金额
             msg.TotalValueTrade = response.Matchamt / 10000.0M;
             msg.TransactTime = DateTimeUtils.GetDateTime(response.Matchtime);
@@ -904,7 +904,7 @@ namespace Quant.EvdeRo
                     OrderSide = Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELOrderSide(item.TradeSide),
                     OrderType = Meltatec.OrderType.kOrderTypeLMT,
                     Price = (int)(item.Price * 10000),
-                    Qty = (int)Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELUnit(item.StockCode, item.MarketID, item.OrderQuantity),
+                    Qty = Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELUnit(item.StockCode, item.MarketID, item.OrderQuantity),
                     StockholderId=item.AccountID
                 };
                 request.Orders.Add(order);
@@ -964,7 +964,6 @@ namespace Quant.EvdeRo
                 // The STAR board quota is a separate field from the main quota.
                 item.KCQuota = v.StibMaxqty;
                 item.AccountID = response.OutParam.AccountId;
-                item.AccountID = response.OutParam.AccountId;
                 items.Add(item);
             }
             msg.Items = new ObservableCollection<NewStockQuotaItem>(items);
@@ -1009,7 +1008,7 @@ namespace Quant.EvdeRo
                     OrderSide = Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELOrderSide(item.TradeSide),
                     OrderType = Meltatec.OrderType.kOrderTypeLMT,
                     Price = 0,
-                    Qty = (int)Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELUnit(item.StockCode, item.MarketID, item.OrderQuantity),
+                    Qty = Quant.EvdeRo.NORTAVELHelper.TranslateToNORTAVELUnit(item.StockCode, item.MarketID, item.OrderQuantity),
                     StockholderId=item.AccountID
                 };
                 request.Orders.Add(order);
