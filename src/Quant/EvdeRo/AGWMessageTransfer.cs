@@ -211,8 +211,8 @@ namespace Quant.EvdeRo
 
                 // MarketName is recomputed from MarketID after the lookup, so it overrides any
                 // name taken from the dictionary entry.
-                string marketName = StockDictionary.GetMarketByID(item.MarketID.ToString());
-                item.MarketName = StockDictionary.GetMarketName(marketName);
+                string market = StockDictionary.GetMarketByID(item.MarketID.ToString());
+                item.MarketName = StockDictionary.GetMarketName(market);
 
 
                 param.Items.Add(item);
