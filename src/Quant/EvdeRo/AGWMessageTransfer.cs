@@ -396,8 +396,8 @@ namespace Quant.EvdeRo
 
                 // Reserve1 and Reserve2 are used as the frozen trade value and frozen fee, and
                 // unlike prices they are not divided by 10000.
-                item.FrozenTradeValue = (decimal)order.Reserve1;
-                item.FrozenFee = (decimal)order.Reserve2;
+                item.FrozenTradeValue = order.Reserve1;
+                item.FrozenFee = order.Reserve2;
 
                 param.Items.Add(item);
             }
@@ -469,7 +469,7 @@ namespace Quant.EvdeRo
 
                 item.LastPrice = (decimal)(trade.MatchPrice / 10000.0);
 
-                item.LastQuantity = (decimal)NORTAVELHelper.TranslateToSYVALIAUnit(item.StockCode
+                item.LastQuantity = NORTAVELHelper.TranslateToSYVALIAUnit(item.StockCode
                     , (int)trade.Market, Math.Abs(trade.MatchVolume));
                 item.TradeValue = (decimal)(trade.FilledTurnover / 10000.0);
 
@@ -803,7 +803,7 @@ namespace Quant.EvdeRo
 
                 quota.MarketName = StockDictionary.GetMarket(quota.MarketID.ToString());
 
-                quota.Quota = (decimal)item.Maxqty;
+                quota.Quota = item.Maxqty;
                 if (myAccount != null)
                 {
                     // Any market other than SH is given the default Shenzhen account.
