@@ -84,10 +84,10 @@ namespace Quant.EvdeRo
             // Unknown sides fall back to a bid.
             switch (side)
             {
-                case 1:
+                case (int)TradeSideEnum.Buy:
                     return OrderSide.kOrderSideBid;
 
-                case 2:
+                case (int)TradeSideEnum.Sell:
                     return OrderSide.kOrderSideAsk;
 
                 case (int)TradeSideEnum.Reverse_Repurchase:
