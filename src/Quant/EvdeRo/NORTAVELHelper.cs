@@ -637,13 +637,13 @@ namespace Quant.EvdeRo
                     // days only.
                     time1 = DateTime.Parse(time1.ToString("yyyy-MM-dd"));
                     time2 = DateTime.Parse(time2.ToString("yyyy-MM-dd"));
-                    DateTime time3 = (time1 > time2) ? time2 : time1;
-                    DateTime time4 = (time1 > time2) ? time1 : time2;
+                    DateTime earlier = (time1 > time2) ? time2 : time1;
+                    DateTime later = (time1 > time2) ? time1 : time2;
                     // The week runs Monday to Sunday, with Sunday counted as day 7. Two dates are
                     // in the same week if the later one is no further from the earlier than that
                     // week's Sunday. For example, a Wednesday (3) matches up to 4 days later.
-                    int num = (time3.DayOfWeek > DayOfWeek.Sunday) ? (int)time3.DayOfWeek : 7;
-                    result = ((time4 - time3).TotalDays <= (double)(7 - num));
+                    int dayOfWeek = (earlier.DayOfWeek > DayOfWeek.Sunday) ? (int)earlier.DayOfWeek : 7;
+                    result = ((later - earlier).TotalDays <= 7 - dayOfWeek);
                 }
                 else
                 {
@@ -669,25 +669,25 @@ namespace Quant.EvdeRo
         /// <returns></returns>
         public static DateTime GetLastDayOfPeriod(DateTime time, PeriodTypeEnum period)
         {
-            DateTime result = DateTime.Parse(time.ToString("yyyy-MM-dd"));
-            DateTime result2;
+            DateTime date = DateTime.Parse(time.ToString("yyyy-MM-dd"));
+            DateTime lastDay;
             if (period == PeriodTypeEnum.Day)
             {
-                result2 = result;
+                lastDay = date;
             }
             else
             {
                 if (period == PeriodTypeEnum.Week)
                 {
-                    int num = (result.DayOfWeek > DayOfWeek.Sunday) ? (int)result.DayOfWeek : 7;
-                    result2 = result.AddDays((double)(7 - num));
+                    int dayOfWeek = (date.DayOfWeek > DayOfWeek.Sunday) ? (int)date.DayOfWeek : 7;
+                    lastDay = date.AddDays(7 - dayOfWeek);
                 }
                 else
                 {
                     if (period == PeriodTypeEnum.Month)
                     {
-                        int day = DateTime.DaysInMonth(result.Year, result.Month);
-                        result2 = result.AddDays((double)(day - result.Day));
+                        int daysInMonth = DateTime.DaysInMonth(date.Year, date.Month);
+                        lastDay = date.AddDays(daysInMonth - date.Day);
                     }
                     else
                     {
@@ -695,17 +695,17 @@ namespace Quant.EvdeRo
                         {
                             // The Gregorian leap-year rule gives 366 days. For example, 2024-03-01
                             // (day 61) moves forward 305 days to 12-31.
-                            int dayOfYear = (result.Year % 4 == 0 && result.Year % 100 != 0 || result.Year % 400 == 0) ? 366 : 365;
-                            result2 = result.AddDays((double)(dayOfYear - result.DayOfYear));
+                            int daysInYear = (date.Year % 4 == 0 && date.Year % 100 != 0 || date.Year % 400 == 0) ? 366 : 365;
+                            lastDay = date.AddDays(daysInYear - date.DayOfYear);
                         }
                         else
                         {
-                            result2 = result;
+                            lastDay = date;
                         }
                     }
                 }
             }
-            return result2;
+            return lastDay;
         }
 
         /// <summary>
