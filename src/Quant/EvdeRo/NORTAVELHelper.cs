@@ -839,8 +839,7 @@ namespace Quant.EvdeRo
                     //读取个数
                     var b4 = new byte[4];
                     fs.Read(b4, 0, b4.Length);
-                    int cnt = BitConverter.ToInt32(b4, 0);
-                    profile.Count = cnt;
+                    profile.Count = BitConverter.ToInt32(b4, 0);
                     //预留了200字节用于增加参数
                     var b5 = new byte[200];
                     fs.Read(b5, 0, b5.Length);
@@ -860,12 +859,12 @@ namespace Quant.EvdeRo
                             // that does not decode.
                             return null;
                         }
-                        var obj = DeserializeObject(b6);
-                        if (obj == null)
+                        var data = DeserializeObject(b6);
+                        if (data == null)
                         {
                             return null;
                         }
-                        profile.List.Add(obj);
+                        profile.List.Add(data);
                     }
                     fs.Close();
                 }
@@ -981,11 +980,11 @@ namespace Quant.EvdeRo
             var item = new StockKData();
             int n0 = 0;
             byte[] subs = null;
-            long temp = 0;
+            long time = 0;
             //交易时间
             subs = CopyByteArray(bytes, n0, 8);
-            temp = BitConverter.ToInt64(subs, 0);
-            item.Time = GetDateTime(temp);
+            time = BitConverter.ToInt64(subs, 0);
+            item.Time = GetDateTime(time);
             n0 += subs.Length;
             //昨收必须读取，因为完整还原的场合会变化
             subs = CopyByteArray(bytes, n0, 4);
@@ -1051,7 +1050,7 @@ namespace Quant.EvdeRo
         /// <returns></returns>
         public static DateTime GetDateTime(long val)
         {
-            int year = (int)(val / (long)10000000000);
+            int year = (int)(val / 10000000000);
             val = val % 10000000000;
             int month = (int)(val / 100000000);
             val = val % 100000000;
