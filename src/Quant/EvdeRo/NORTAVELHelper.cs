@@ -1526,15 +1526,15 @@ namespace Quant.EvdeRo
                     TradeValue = parameter.TotalValueTrade,
                     AccountID = parameter.AccountID
                 };
-                bool cond = true;
+                bool matchesFilter = true;
                 if (DealFilterOption != null)
                 {
                     if (DealFilterOption.TradeNo != null)
                     {
-                        cond = DealFilterOption.TradeNo == parameter.OrderNo;
+                        matchesFilter = DealFilterOption.TradeNo == parameter.OrderNo;
                     }
                 }
-                if (cond)
+                if (matchesFilter)
                 {
                     if (DealPager != null)
                     {
@@ -1593,18 +1593,18 @@ namespace Quant.EvdeRo
                         if (parameter.CancelFlag || parameter.OrderStatus == OrderStatus.Abolish)
                         {
                             //如果已经确认已经取消了，就从撤单栏里面删除
-                            var n = CancelOrderSource.FirstOrDefault(p => p.ID == parameter.OrderNo);
-                            if (n != null)
+                            var cancel = CancelOrderSource.FirstOrDefault(p => p.ID == parameter.OrderNo);
+                            if (cancel != null)
                             {
-                                CancelOrderSource.Remove(n);
+                                CancelOrderSource.Remove(cancel);
                             }
                         }
                         else
                         {
-                            var temp = CancelOrderSource.FirstOrDefault(p => p.ID == parameter.OrderNo);
-                            if (temp != null)
+                            var cancel = CancelOrderSource.FirstOrDefault(p => p.ID == parameter.OrderNo);
+                            if (cancel != null)
                             {
-                                temp.OrderStatus = parameter.OrderStatus;
+                                cancel.OrderStatus = parameter.OrderStatus;
                             }
                             else
                             {
@@ -1617,25 +1617,25 @@ namespace Quant.EvdeRo
             if (OrderSource != null)
             {
                 //判断委托是否符合筛选条件
-                bool cond = true;
+                bool matchesFilter = true;
                 if (OrderFilterOption != null)
                 {
                     if (OrderFilterOption.TradeNo != null)
                     {
-                        cond = (OrderFilterOption.TradeNo.ToString() == parameter.OrderNo);
+                        matchesFilter = (OrderFilterOption.TradeNo.ToString() == parameter.OrderNo);
                     }
                 }
                 // Order rows are updated or inserted only while the first page is shown. Unlike
                 // AddDealRow, a null pager skips this update entirely.
-                if (cond && OrderPager != null && OrderPager.PageIndex == 0)
+                if (matchesFilter && OrderPager != null && OrderPager.PageIndex == 0)
                 {
-                    StockOrderItem first = null;
+                    StockOrderItem order = null;
                     if (parameter.CancelFlag)
                     {
-                        first = OrderSource.FirstOrDefault(p => p.ID == parameter.OrderNo && !p.CancelFlag);
-                        if (first != null)
+                        order = OrderSource.FirstOrDefault(p => p.ID == parameter.OrderNo && !p.CancelFlag);
+                        if (order != null)
                         {
-                            first.OrderStatus = parameter.OrderStatus;
+                            order.OrderStatus = parameter.OrderStatus;
                         }
                         // Once a cancel is confirmed, the cancel row shows AllMatched; otherwise
                         // it shows Canceling. The original order row takes the raw status before
@@ -1650,23 +1650,23 @@ namespace Quant.EvdeRo
                         }
                     }
 
-                    var second = OrderSource.FirstOrDefault(p => p.ID == parameter.OrderNo && p.CancelFlag == parameter.CancelFlag);
-                    if (second != null)
+                    var existing = OrderSource.FirstOrDefault(p => p.ID == parameter.OrderNo && p.CancelFlag == parameter.CancelFlag);
+                    if (existing != null)
                     {
-                        second.OrderStatus = parameter.OrderStatus;
+                        existing.OrderStatus = parameter.OrderStatus;
                         if (GlobalCache.CurrentLoginType == LoginTypeEnum.Nortavel)
                         {
-                            if (parameter.CancelFlag && first != null)
+                            if (parameter.CancelFlag && order != null)
                             {
-                                if (second.OrderStatus == OrderStatus.AllMatched)
+                                if (existing.OrderStatus == OrderStatus.AllMatched)
                                 {
                                     //撤单单剩余数据 委托数量 - 成交数量
-                                    second.MatchQuantity = first.OrderQuantity - first.MatchQuantity;
+                                    existing.MatchQuantity = order.OrderQuantity - order.MatchQuantity;
                                 }
                             }
                             if (!parameter.CancelFlag)
                             {
-                                second.Remark = parameter.Msg;
+                                existing.Remark = parameter.Msg;
                             }
                         }
                     }
@@ -1696,11 +1696,11 @@ namespace Quant.EvdeRo
             if (StockPositionSource != null)
             {
                 List<StockInfoItem> codelist = new List<StockInfoItem>();
-                foreach (var n in StockPositionSource)
+                foreach (var position in StockPositionSource)
                 {
-                    if (n.SelectedStock != null)
+                    if (position.SelectedStock != null)
                     {
-                        codelist.Add(n.SelectedStock);
+                        codelist.Add(position.SelectedStock);
                     }
                 }
                 if (codelist.Count > 0)
@@ -1727,15 +1727,15 @@ namespace Quant.EvdeRo
                         {
                             if (item.SelectedStock != null)
                             {
-                                var hasdata = rows.FirstOrDefault(p => p.MarketID == item.SelectedStock.MarketID.ToString() && p.StockCode == item.SelectedStock.StockCode);
-                                if (hasdata != null)
+                                var quote = rows.FirstOrDefault(p => p.MarketID == item.SelectedStock.MarketID.ToString() && p.StockCode == item.SelectedStock.StockCode);
+                                if (quote != null)
                                 {
-                                    decimal price = hasdata.NDealPrice;
+                                    decimal price = quote.NDealPrice;
                                     // A deal price of 0, as before a first trade, is replaced by
                                     // the current-level price from the quote.
                                     if (price == 0)
                                     {
-                                        price = StockHelper.GetStockPrice(hasdata, PriceLevel.Current);
+                                        price = StockHelper.GetStockPrice(quote, PriceLevel.Current);
                                     }
                                     item.Price = price;
                                     item.MarketValue = item.Quantity * item.Price;
