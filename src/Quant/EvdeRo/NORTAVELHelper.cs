@@ -419,12 +419,12 @@ namespace Quant.EvdeRo
         /// 拆单
         /// </summary>
         /// <param name="stockCode">证券代码</param>
-        /// <param name="StockName">证券简拼</param>
+        /// <param name="stockName">证券简拼</param>
         /// <param name="orderQuantity"></param>
         /// <param name="price">价格</param>
         /// <param name="marketID">市场</param>
         /// <returns></returns>
-        public static  ObservableCollection<OrderStockMessage> DisassembleOrder(string stockCode, string StockName, int orderQuantity, decimal price, int marketID,int quantityUnit, DisassembleTypeEnum disassembleType,
+        public static  ObservableCollection<OrderStockMessage> DisassembleOrder(string stockCode, string stockName, int orderQuantity, decimal price, int marketID,int quantityUnit, DisassembleTypeEnum disassembleType,
            int limitDisassembleQuantity,int highDisassembleQuantity,int lowDisassembleQuantity,TradeSideEnum businessSide)
         {
             // The slices are listed in order. Each slice gets the same price, code and side, and
@@ -478,7 +478,7 @@ namespace Quant.EvdeRo
                 OrderStockMessage orderMessage = new OrderStockMessage();
                 orderMessage.Price = price;
                 orderMessage.StockCode = stockCode;
-                orderMessage.StockName = StockName;
+                orderMessage.StockName = stockName;
                 orderMessage.MarketID = marketID;
                 orderMessage.OrderQuantity = tradeVol;
                 orderMessage.TradeSide = (int)businessSide;
@@ -1181,8 +1181,8 @@ namespace Quant.EvdeRo
                         }
                         Uri uri = new Uri(arr[0] + "://" + arr[1] + ":" + arr[2] + "/newstock/");
                         ICredentials credentials = new NetworkCredential("", "");
-                        WebProxy proxyObj = new WebProxy(uri, true, null, credentials);
-                        wc.Proxy = proxyObj;
+                        WebProxy proxy = new WebProxy(uri, true, null, credentials);
+                        wc.Proxy = proxy;
                         wc.Name = string.Empty;
                         wc.DownloadFileCompleted += new System.ComponentModel.AsyncCompletedEventHandler(DownloadFileCompleted);
                         Uri fileUri = new Uri(uri + filename);
