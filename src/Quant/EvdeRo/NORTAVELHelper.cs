@@ -1135,16 +1135,16 @@ namespace Quant.EvdeRo
             string tradingday = DateTime.Now.ToString("yyyyMMdd");
             //深交所记录文件
             autoEvent = new AutoResetEvent(false);
-            DownlaodFile("fjy" + tradingday + ".txt");
+            DownloadFile("fjy" + tradingday + ".txt");
             // WaitOne has no timeout. If a download never completes, this call blocks forever.
             autoEvent.WaitOne();
             //上交所记录文件
             autoEvent = new AutoResetEvent(false);
-            DownlaodFile("issueparams_" + tradingday + ".xml");
+            DownloadFile("issueparams_" + tradingday + ".xml");
             autoEvent.WaitOne();
         }
 
-        public static void DownlaodFile(string filename)
+        public static void DownloadFile(string filename)
         {
             TaskHelper.Run(() =>
             {
