@@ -1133,12 +1133,12 @@ namespace Quant.EvdeRo
         public static void DownloadNewStockFile()
         {
             string tradingday = DateTime.Now.ToString("yyyyMMdd");
-            //深交所记录文件
+            //上交所记录文件
             autoEvent = new AutoResetEvent(false);
             DownloadFile("fjy" + tradingday + ".txt");
             // WaitOne has no timeout. If a download never completes, this call blocks forever.
             autoEvent.WaitOne();
-            //上交所记录文件
+            //深交所记录文件
             autoEvent = new AutoResetEvent(false);
             DownloadFile("issueparams_" + tradingday + ".xml");
             autoEvent.WaitOne();
