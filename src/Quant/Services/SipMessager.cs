@@ -786,11 +786,10 @@ namespace Quant.Services {
                     StockManager.PublishDealNotices(list);
                 }
             }
-            // _addedDate is a DateTime and so is never null; before any deal is added it holds
-            // DateTime.MinValue, so the first tick already sees more than 100 seconds and clears
-            // both deal lookups. After that they are cleared only once 100 seconds pass with no
-            // new deal key.
-            if (_addedDate != null && (DateTime.Now - _addedDate).TotalSeconds > 100) {  // 超过100秒无更新成交记录则清除成交记录，重新减历史积累影响
+            // Before any deal is added _addedDate holds DateTime.MinValue, so the first tick
+            // already sees more than 100 seconds and clears both deal lookups. After that they
+            // are cleared only once 100 seconds pass with no new deal key.
+            if ((DateTime.Now - _addedDate).TotalSeconds > 100) {  // 超过100秒无更新成交记录则清除成交记录，重新减历史积累影响
                 if (_dealList.Count > 0) _dealList.Clear();
                 if (_dealOptionList.Count > 0) _dealOptionList.Clear();
             }
