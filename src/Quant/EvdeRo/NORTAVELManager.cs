@@ -301,8 +301,6 @@ namespace Quant.EvdeRo
                 }
 
                 var account = AccountManager.GetAccount(fundID);
-                // The quantity total is built up here but never read afterwards.
-                int totalQuantity = 0;
                 if (account == null)
                 {
                     result.Error = "账号未登录，委托失败";
@@ -312,7 +310,6 @@ namespace Quant.EvdeRo
                 // 设置沪/深账号ID
                 foreach (var item in list)
                 {
-                    totalQuantity += item.OrderQuantity;
                     item.AccountID = account.DefaultSHAccount;
                     if (item.MarketID == 2)
                     {
@@ -926,7 +923,6 @@ namespace Quant.EvdeRo
                 }
 
                 var account = AccountManager.GetAccount(fundID);
-                int totalQuantity = 0;
                 if (account == null)
                 {
                     result.Error = "账号未登录，委托失败";
@@ -937,7 +933,6 @@ namespace Quant.EvdeRo
                 // other market gets SH.
                 foreach (var item in list)
                 {
-                    totalQuantity += item.OrderQuantity;
                     item.AccountID = account.DefaultSHAccount;
                     if (item.MarketID == 2)
                     {
@@ -1092,7 +1087,6 @@ namespace Quant.EvdeRo
                 }
 
                 var account = AccountManager.GetAccount(fundID);
-                int totalQuantity = 0;
                 if (account == null)
                 {
                     result.Error = "账号未登录，委托失败";
@@ -1103,7 +1097,6 @@ namespace Quant.EvdeRo
                 // otherwise, and the caller's items are changed in place.
                 foreach (var item in list)
                 {
-                    totalQuantity += item.OrderQuantity;
 
                     item.AccountID = account.DefaultSHAccount;
                     if (item.MarketID == 2)
@@ -1177,7 +1170,6 @@ namespace Quant.EvdeRo
                 }
 
                 var account = AccountManager.GetAccount(fundID);
-                int totalQuantity = 0;
                 if (account == null)
                 {
                     result.Error = "账号未登录，委托失败";
@@ -1187,7 +1179,6 @@ namespace Quant.EvdeRo
                 // Same in-place account assignment by market as the other batch requests.
                 foreach (var item in list)
                 {
-                    totalQuantity += item.OrderQuantity;
 
                     item.AccountID = account.DefaultSHAccount;
                     if (item.MarketID == 2)
@@ -1516,7 +1507,6 @@ namespace Quant.EvdeRo
                 }
 
                 var account = AccountManager.GetAccount(fundID);
-                int totalQuantity = 0;
                 if (account == null)
                 {
                     result.Error = "账号未登录，委托失败";
@@ -1526,7 +1516,6 @@ namespace Quant.EvdeRo
                 // Same in-place account assignment by market as OrderStock.
                 foreach (var item in list)
                 {
-                    totalQuantity += item.OrderQuantity;
                     item.AccountID = account.DefaultSHAccount;
                     if (item.MarketID == 2)
                     {
