@@ -564,7 +564,7 @@ namespace Quant.EvdeRo
             param.OrderNo = TrimEnd(rsp.OrderId);
 
             // Marks pushes that report a cancellation, not a new order.
-            param.CancelFlag = rsp.CancelFlag == Meltatec.CancelFlag.kCancelFlagT ? true : false;
+            param.CancelFlag = rsp.CancelFlag == Meltatec.CancelFlag.kCancelFlagT;
 
             if (rsp.OutParam.Code != 0)
             {
